@@ -145,6 +145,10 @@ namespace _9499.GUI
 		{
 			get { return "Yes"; }
 		}
+		public static string NOAsString
+		{
+			get { return "No"; }
+		}
 		public static string NAAsString
 		{
 			get { return "NA"; }

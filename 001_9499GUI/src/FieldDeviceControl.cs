@@ -464,13 +464,15 @@ namespace _9499.GUI
 				//GetData for Display
 				if(!ChangeParentTPType)
 				{
-					// After a trunk-participant type change, the document rebuilds this entry
-					// instead of it being fetched. The flag is one-shot and is reset right after.
+					// After a trunk-participant type change, the document first rebuilds this
+					// entry and the rebuilt one is fetched. The flag is one-shot and is reset right
+					// after.
 					FieldDeviceObject = ParentDoc.GetFieldDeviceData(ComponentsIndex); 
 				}
 				else
 				{
 					ParentDoc.UpdateChangeFieldDeviceData(ComponentsIndex);
+					FieldDeviceObject = ParentDoc.GetFieldDeviceData(ComponentsIndex);
 					ChangeParentTPType = false;
 					
 				}
@@ -585,25 +587,25 @@ namespace _9499.GUI
 						case (TM.ErrorsEnum.TM_FD_FIELDDEVICE_LOAD_SOURCE):
 						case (TM.ErrorsEnum.TM_FD_FIELD_DEVICE_DIDO_LOAD_SOURCE):
 							break;
-						case TM.ErrorsEnum.TM_FD_FIELD_DEVICE_CABLE_LENGTH:
+						case TM.ErrorsEnum.tmFieldDeviceCableLengthRange:
 							// The negative padding pulls the icon over the narrow 34 px box so it
 							// stays inside the 39 px wide control.
 							errorProvider1.SetIconPadding(this.spurLength, -15);
 							errorProvider1.SetError(spurLength, rm.GetString("tmFieldDeviceCableLengthRange"));
 							continue;
-						case TM.ErrorsEnum.TM_FD_FIELD_DEVICE_CABLE_LENGTH_IMP:
+						case TM.ErrorsEnum.tmFieldDeviceCableLengthRangeI:
 							errorProvider1.SetIconPadding(this.spurLength, -15);
 							errorProvider1.SetError(spurLength, rm.GetString("tmFieldDeviceCableLengthRangeI"));
 							continue;
-						case TM.ErrorsEnum.TM_FD_FIELD_DEVICE_CABLE_TYPE_RESISTENCE:
+						case TM.ErrorsEnum.tmFieldDeviceCableTypeRange:
 							errorProvider1.SetIconPadding(this.spurCable, -15);
 							errorProvider1.SetError(spurCable, rm.GetString("tmFieldDeviceCableTypeRange"));
 							continue;
-						case TM.ErrorsEnum.TM_FD_FIELD_DEVICE_CABLE_TYPE_RESISTENCE_IMP:
+						case TM.ErrorsEnum.tmFieldDeviceCableTypeRangeI:
 							errorProvider1.SetIconPadding(this.spurCable, -15);
 							errorProvider1.SetError(spurCable, rm.GetString("tmFieldDeviceCableTypeRangeI"));
 							continue;
-						case TM.ErrorsEnum.TM_FD_FIELD_DEVICE_OPERATING_CURRENT:
+						case TM.ErrorsEnum.tmFieldDeviceOperatingCurrentRange:
 							errorProvider1.SetIconPadding(this.spurCurrent, -15);
 							errorProvider1.SetError(spurCurrent, rm.GetString("tmFieldDeviceOperatingCurrentRange"));
 							continue;

@@ -63,7 +63,7 @@ namespace _9499.GUI
         private TrunkParticipantsObject trunkParticipantsObject = null;
 		private Doc myDoc = null;
 		private bool TPError = false;
-		private _9499.TM.AROSCStateEnum tpAROSCState = AROSCStateEnum.cNormal;
+		private _9499.TM.AROSCStateEnum tpAROSCState = AROSCStateEnum.aroscOK;
 		private string temp1 = "";
         private Label labelAROSCValue;
         private NumericLabel  nlabelAROSCValue;
@@ -910,11 +910,11 @@ namespace _9499.GUI
 			{
 				tpAROSCState = value;
 				// A state outside these three leaves the previous background colour in place.
-				if (AROSCState == AROSCStateEnum.cNormal)
+				if (AROSCState == AROSCStateEnum.aroscOK)
 					nlabelAROSCValue.BackColor = System.Drawing.Color.Lime;
-				else if (AROSCState == AROSCStateEnum.cWarning)
+				else if (AROSCState == AROSCStateEnum.aroscWarning)
 					nlabelAROSCValue.BackColor = System.Drawing.Color.LightBlue;
-				else if (AROSCState == AROSCStateEnum.cError)
+				else if (AROSCState == AROSCStateEnum.aroscError)
 					nlabelAROSCValue.BackColor = System.Drawing.Color.Red;
 			}
 		}

@@ -247,6 +247,15 @@ namespace _9499.GUI
 		}
 		#endregion
 
+		/// <summary>
+		/// Mono validates every child when a window closes, which writes unchanged fields back
+		/// and marks the document changed; like Windows, only the active control is validated.
+		/// </summary>
+		public override bool ValidateChildren()
+		{
+			return Validate();
+		}
+
 		#region Component Designer generated code
         /// <summary>
         /// Standard-Konstruktur des TM-Formulars
@@ -699,9 +708,8 @@ namespace _9499.GUI
 						lVI.ForeColor = System.Drawing.Color.Blue;
 					}
 					lVI.SubItems.Add(type);
-                    // Enum members ending in "Item" have no resource string under their own name,
-                    // so the resource key without the suffix is used instead.
-                    if ((ErrorsEnum)sLoj.SegmentLabelError[i] != ErrorsEnum.tmSegmentNoTPActiveItem)
+                    // The "no trunk participant active" warning is looked up under its own key.
+                    if ((ErrorsEnum)sLoj.SegmentLabelError[i] != ErrorsEnum.tmSegmentNoTPActive)
                     {
                         lVI.SubItems.Add(this.rm.GetString(((ErrorsEnum)sLoj.SegmentLabelError[i]).ToString()));
                     }
@@ -758,9 +766,8 @@ namespace _9499.GUI
 					}
 					lVI.ForeColor = System.Drawing.Color.Red;
 					lVI.SubItems.Add(ErrorType((ErrorsEnum)pSObject.PowerSupplyError[i]));
-                    // The idle-voltage range warning is looked up under the key without the "Item"
-                    // suffix, as with the other "Item" members.
-                    if ((ErrorsEnum)pSObject.PowerSupplyError[i] != ErrorsEnum.tmPowerSupplyIdleVoltageRangeItem)
+                    // The idle-voltage range warning is looked up under its own key.
+                    if ((ErrorsEnum)pSObject.PowerSupplyError[i] != ErrorsEnum.tmPowerSupplyIdleVoltageRange)
                     {
                         lVI.SubItems.Add(this.rm.GetString(((ErrorsEnum)pSObject.PowerSupplyError[i]).ToString()));
                     }
@@ -826,9 +833,8 @@ namespace _9499.GUI
 								lVI.ForeColor = System.Drawing.Color.Blue;
 							}
 							lVI.SubItems.Add(type);
-                            // The inactive-TP warning uses the resource key without the "Item"
-                            // suffix.
-                            if ((ErrorsEnum)tPObject.TrunkParticipantsError[i] != ErrorsEnum.tmTPNotActiveItem)
+                            // The inactive-TP error is looked up under its own key.
+                            if ((ErrorsEnum)tPObject.TrunkParticipantsError[i] != ErrorsEnum.tmTPNotActive)
                             {
                                 lVI.SubItems.Add(this.rm.GetString(((ErrorsEnum)tPObject.TrunkParticipantsError[i]).ToString()));
                             }
@@ -2107,10 +2113,9 @@ namespace _9499.GUI
 				case ErrorsEnum.tmTIErrorIiMax:
 					type = erenErrorType;
 					break;
-                // Only these two members are warnings, and both have their own resource key
-                // without the "Item" suffix.
-                case ErrorsEnum.tmSegmentNoTPActiveItem:
-				case ErrorsEnum.tmPowerSupplyIdleVoltageRangeItem:
+                // Only these two members are warnings.
+                case ErrorsEnum.tmSegmentNoTPActive:
+				case ErrorsEnum.tmPowerSupplyIdleVoltageRange:
 					type = erenWarningType;
 					break;
 				case ErrorsEnum.tmOK:

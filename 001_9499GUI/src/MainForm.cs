@@ -98,6 +98,7 @@ namespace _9499.GUI
 				this.menuSave, this.menuSaveAs, this.menuSeparator2, this.menuPrint, this.menuSeparator3,
 				this.menuExit});
 			this.menuFile.Text = "&File";
+			this.menuFile.Popup += new System.EventHandler(this.menu_Popup);
 			this.menuNewFF.Index = 0;
 			this.menuNewFF.Text = "New &FF project";
 			this.menuNewFF.Click += new System.EventHandler(this.menuNewFF_Click);
@@ -138,6 +139,7 @@ namespace _9499.GUI
 			this.menuView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.menuSegmentScreen, this.menuReportScreen});
 			this.menuView.Text = "&View";
+			this.menuView.Popup += new System.EventHandler(this.menu_Popup);
 			this.menuSegmentScreen.Index = 0;
 			this.menuSegmentScreen.RadioCheck = true;
 			this.menuSegmentScreen.Text = "&Segment screen";
@@ -417,6 +419,27 @@ namespace _9499.GUI
 			if(ActiveView != null)
 			{
 				ActiveView.SelectedTabPageIndex = 1;
+			}
+		}
+
+		/// <summary>
+		/// Brings the menu up to date when it opens. While a project window is maximized, Mono
+		/// shows a copy of the menu, which then takes the states of the menu's own items.
+		/// </summary>
+		private void menu_Popup(object sender, System.EventArgs e)
+		{
+			EnableMenuItemsByActiveView(ActiveView != null ? ActiveView.SelectedTabPageIndex : 0);
+			MenuItem shown = (MenuItem)sender;
+			foreach(MenuItem own in mainMenu1.MenuItems)
+			{
+				if(own != shown && own.Text == shown.Text)
+				{
+					for(int i = 0; i < shown.MenuItems.Count && i < own.MenuItems.Count; i++)
+					{
+						shown.MenuItems[i].Enabled = own.MenuItems[i].Enabled;
+						shown.MenuItems[i].Checked = own.MenuItems[i].Checked;
+					}
+				}
 			}
 		}
 

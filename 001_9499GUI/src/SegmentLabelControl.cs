@@ -133,7 +133,7 @@ namespace _9499.GUI
 			// 
 			// labelEditor
 			// 
-			this.labelEditor.Location = new System.Drawing.Point(4, 28);
+			this.labelEditor.Location = new System.Drawing.Point(4, 26);
 			this.labelEditor.Name = "labelEditor";
 			this.labelEditor.Size = new System.Drawing.Size(170, 22);
 			this.labelEditor.Text = "Editor";
@@ -141,7 +141,7 @@ namespace _9499.GUI
 			// 
 			// editor
 			// 
-			this.editor.Location = new System.Drawing.Point(176, 28);
+			this.editor.Location = new System.Drawing.Point(176, 26);
 			this.editor.Name = "editor";
 			this.editor.Size = new System.Drawing.Size(250, 21);
 			this.editor.TabIndex = 1;
@@ -152,7 +152,7 @@ namespace _9499.GUI
 			// 
 			// labelProjectName
 			// 
-			this.labelProjectName.Location = new System.Drawing.Point(4, 54);
+			this.labelProjectName.Location = new System.Drawing.Point(4, 50);
 			this.labelProjectName.Name = "labelProjectName";
 			this.labelProjectName.Size = new System.Drawing.Size(170, 22);
 			this.labelProjectName.Text = "Project name";
@@ -160,7 +160,7 @@ namespace _9499.GUI
 			// 
 			// projectName
 			// 
-			this.projectName.Location = new System.Drawing.Point(176, 54);
+			this.projectName.Location = new System.Drawing.Point(176, 50);
 			this.projectName.Name = "projectName";
 			this.projectName.Size = new System.Drawing.Size(250, 21);
 			this.projectName.TabIndex = 2;
@@ -171,7 +171,7 @@ namespace _9499.GUI
 			// 
 			// labelSegmentName
 			// 
-			this.labelSegmentName.Location = new System.Drawing.Point(4, 80);
+			this.labelSegmentName.Location = new System.Drawing.Point(4, 74);
 			this.labelSegmentName.Name = "labelSegmentName";
 			this.labelSegmentName.Size = new System.Drawing.Size(170, 22);
 			this.labelSegmentName.Text = "Segment name";
@@ -179,7 +179,7 @@ namespace _9499.GUI
 			// 
 			// segmentName
 			// 
-			this.segmentName.Location = new System.Drawing.Point(176, 80);
+			this.segmentName.Location = new System.Drawing.Point(176, 74);
 			this.segmentName.Name = "segmentName";
 			this.segmentName.Size = new System.Drawing.Size(250, 21);
 			this.segmentName.TabIndex = 3;
@@ -190,7 +190,7 @@ namespace _9499.GUI
 			// 
 			// labelMeasureSystem
 			// 
-			this.labelMeasureSystem.Location = new System.Drawing.Point(4, 106);
+			this.labelMeasureSystem.Location = new System.Drawing.Point(4, 98);
 			this.labelMeasureSystem.Name = "labelMeasureSystem";
 			this.labelMeasureSystem.Size = new System.Drawing.Size(170, 22);
 			this.labelMeasureSystem.Text = "Measure system";
@@ -198,7 +198,7 @@ namespace _9499.GUI
 			// 
 			// measureSystem
 			// 
-			this.measureSystem.Location = new System.Drawing.Point(176, 106);
+			this.measureSystem.Location = new System.Drawing.Point(176, 98);
 			this.measureSystem.Name = "measureSystem";
 			this.measureSystem.Size = new System.Drawing.Size(110, 21);
 			this.measureSystem.TabIndex = 4;
@@ -209,7 +209,7 @@ namespace _9499.GUI
 			// 
 			// labelTrunkCableType
 			// 
-			this.labelTrunkCableType.Location = new System.Drawing.Point(4, 132);
+			this.labelTrunkCableType.Location = new System.Drawing.Point(4, 122);
 			this.labelTrunkCableType.Name = "labelTrunkCableType";
 			this.labelTrunkCableType.Size = new System.Drawing.Size(170, 22);
 			this.labelTrunkCableType.Text = "Trunk cable type";
@@ -217,7 +217,7 @@ namespace _9499.GUI
 			// 
 			// trunkCableType
 			// 
-			this.trunkCableType.Location = new System.Drawing.Point(176, 132);
+			this.trunkCableType.Location = new System.Drawing.Point(176, 122);
 			this.trunkCableType.Name = "trunkCableType";
 			this.trunkCableType.Size = new System.Drawing.Size(110, 21);
 			this.trunkCableType.TabIndex = 5;
@@ -228,14 +228,14 @@ namespace _9499.GUI
 			// 
 			// trunkCableValue
 			// 
-			this.trunkCableValue.Location = new System.Drawing.Point(290, 132);
+			this.trunkCableValue.Location = new System.Drawing.Point(290, 122);
 			this.trunkCableValue.Name = "trunkCableValue";
 			this.trunkCableValue.Size = new System.Drawing.Size(146, 22);
 			this.trunkCableValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelSpurCableType
 			// 
-			this.labelSpurCableType.Location = new System.Drawing.Point(4, 158);
+			this.labelSpurCableType.Location = new System.Drawing.Point(4, 146);
 			this.labelSpurCableType.Name = "labelSpurCableType";
 			this.labelSpurCableType.Size = new System.Drawing.Size(170, 22);
 			this.labelSpurCableType.Text = "Spur cable type";
@@ -243,7 +243,7 @@ namespace _9499.GUI
 			// 
 			// spurCableType
 			// 
-			this.spurCableType.Location = new System.Drawing.Point(176, 158);
+			this.spurCableType.Location = new System.Drawing.Point(176, 146);
 			this.spurCableType.Name = "spurCableType";
 			this.spurCableType.Size = new System.Drawing.Size(110, 21);
 			this.spurCableType.TabIndex = 6;
@@ -254,14 +254,14 @@ namespace _9499.GUI
 			// 
 			// spurCableValue
 			// 
-			this.spurCableValue.Location = new System.Drawing.Point(290, 158);
+			this.spurCableValue.Location = new System.Drawing.Point(290, 146);
 			this.spurCableValue.Name = "spurCableValue";
 			this.spurCableValue.Size = new System.Drawing.Size(146, 22);
 			this.spurCableValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelTemperature
 			// 
-			this.labelTemperature.Location = new System.Drawing.Point(4, 184);
+			this.labelTemperature.Location = new System.Drawing.Point(4, 170);
 			this.labelTemperature.Name = "labelTemperature";
 			this.labelTemperature.Size = new System.Drawing.Size(170, 22);
 			this.labelTemperature.Text = "Max. ambient temperature";
@@ -269,7 +269,7 @@ namespace _9499.GUI
 			// 
 			// temperature
 			// 
-			this.temperature.Location = new System.Drawing.Point(176, 184);
+			this.temperature.Location = new System.Drawing.Point(176, 170);
 			this.temperature.Name = "temperature";
 			this.temperature.Size = new System.Drawing.Size(60, 21);
 			this.temperature.TabIndex = 7;
@@ -285,14 +285,14 @@ namespace _9499.GUI
 			// 
 			// temperatureUnit
 			// 
-			this.temperatureUnit.Location = new System.Drawing.Point(240, 184);
+			this.temperatureUnit.Location = new System.Drawing.Point(240, 170);
 			this.temperatureUnit.Name = "temperatureUnit";
 			this.temperatureUnit.Size = new System.Drawing.Size(196, 22);
 			this.temperatureUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelFdLoad
 			// 
-			this.labelFdLoad.Location = new System.Drawing.Point(4, 210);
+			this.labelFdLoad.Location = new System.Drawing.Point(4, 194);
 			this.labelFdLoad.Name = "labelFdLoad";
 			this.labelFdLoad.Size = new System.Drawing.Size(170, 22);
 			this.labelFdLoad.Text = "Default field device load";
@@ -300,7 +300,7 @@ namespace _9499.GUI
 			// 
 			// fdLoad
 			// 
-			this.fdLoad.Location = new System.Drawing.Point(176, 210);
+			this.fdLoad.Location = new System.Drawing.Point(176, 194);
 			this.fdLoad.Name = "fdLoad";
 			this.fdLoad.Size = new System.Drawing.Size(60, 21);
 			this.fdLoad.TabIndex = 8;
@@ -316,14 +316,14 @@ namespace _9499.GUI
 			// 
 			// fdLoadUnit
 			// 
-			this.fdLoadUnit.Location = new System.Drawing.Point(240, 210);
+			this.fdLoadUnit.Location = new System.Drawing.Point(240, 194);
 			this.fdLoadUnit.Name = "fdLoadUnit";
 			this.fdLoadUnit.Size = new System.Drawing.Size(196, 22);
 			this.fdLoadUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelSpurLength
 			// 
-			this.labelSpurLength.Location = new System.Drawing.Point(4, 236);
+			this.labelSpurLength.Location = new System.Drawing.Point(4, 218);
 			this.labelSpurLength.Name = "labelSpurLength";
 			this.labelSpurLength.Size = new System.Drawing.Size(170, 22);
 			this.labelSpurLength.Text = "Default spur length";
@@ -331,7 +331,7 @@ namespace _9499.GUI
 			// 
 			// spurLength
 			// 
-			this.spurLength.Location = new System.Drawing.Point(176, 236);
+			this.spurLength.Location = new System.Drawing.Point(176, 218);
 			this.spurLength.Name = "spurLength";
 			this.spurLength.Size = new System.Drawing.Size(60, 21);
 			this.spurLength.TabIndex = 9;
@@ -347,14 +347,14 @@ namespace _9499.GUI
 			// 
 			// spurLengthUnit
 			// 
-			this.spurLengthUnit.Location = new System.Drawing.Point(240, 236);
+			this.spurLengthUnit.Location = new System.Drawing.Point(240, 218);
 			this.spurLengthUnit.Name = "spurLengthUnit";
 			this.spurLengthUnit.Size = new System.Drawing.Size(196, 22);
 			this.spurLengthUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelFdMinVoltage
 			// 
-			this.labelFdMinVoltage.Location = new System.Drawing.Point(4, 262);
+			this.labelFdMinVoltage.Location = new System.Drawing.Point(4, 242);
 			this.labelFdMinVoltage.Name = "labelFdMinVoltage";
 			this.labelFdMinVoltage.Size = new System.Drawing.Size(170, 22);
 			this.labelFdMinVoltage.Text = "Min. field device voltage";
@@ -362,7 +362,7 @@ namespace _9499.GUI
 			// 
 			// fdMinVoltage
 			// 
-			this.fdMinVoltage.Location = new System.Drawing.Point(176, 262);
+			this.fdMinVoltage.Location = new System.Drawing.Point(176, 242);
 			this.fdMinVoltage.Name = "fdMinVoltage";
 			this.fdMinVoltage.Size = new System.Drawing.Size(60, 21);
 			this.fdMinVoltage.TabIndex = 10;
@@ -378,14 +378,14 @@ namespace _9499.GUI
 			// 
 			// fdMinVoltageUnit
 			// 
-			this.fdMinVoltageUnit.Location = new System.Drawing.Point(240, 262);
+			this.fdMinVoltageUnit.Location = new System.Drawing.Point(240, 242);
 			this.fdMinVoltageUnit.Name = "fdMinVoltageUnit";
 			this.fdMinVoltageUnit.Size = new System.Drawing.Size(196, 22);
 			this.fdMinVoltageUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelSpurShortCircuit
 			// 
-			this.labelSpurShortCircuit.Location = new System.Drawing.Point(4, 288);
+			this.labelSpurShortCircuit.Location = new System.Drawing.Point(4, 266);
 			this.labelSpurShortCircuit.Name = "labelSpurShortCircuit";
 			this.labelSpurShortCircuit.Size = new System.Drawing.Size(170, 22);
 			this.labelSpurShortCircuit.Text = "Spur short-circuit checking";
@@ -393,7 +393,7 @@ namespace _9499.GUI
 			// 
 			// spurShortCircuit
 			// 
-			this.spurShortCircuit.Location = new System.Drawing.Point(176, 288);
+			this.spurShortCircuit.Location = new System.Drawing.Point(176, 266);
 			this.spurShortCircuit.Name = "spurShortCircuit";
 			this.spurShortCircuit.Size = new System.Drawing.Size(110, 21);
 			this.spurShortCircuit.TabIndex = 11;
@@ -404,7 +404,7 @@ namespace _9499.GUI
 			// 
 			// labelComments
 			// 
-			this.labelComments.Location = new System.Drawing.Point(4, 314);
+			this.labelComments.Location = new System.Drawing.Point(4, 290);
 			this.labelComments.Name = "labelComments";
 			this.labelComments.Size = new System.Drawing.Size(170, 22);
 			this.labelComments.Text = "Comments";
@@ -412,9 +412,9 @@ namespace _9499.GUI
 			// 
 			// comments
 			// 
-			this.comments.Location = new System.Drawing.Point(176, 314);
+			this.comments.Location = new System.Drawing.Point(176, 290);
 			this.comments.Name = "comments";
-			this.comments.Size = new System.Drawing.Size(250, 60);
+			this.comments.Size = new System.Drawing.Size(250, 50);
 			this.comments.TabIndex = 12;
 			this.comments.Multiline = true;
 			this.comments.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
@@ -423,7 +423,7 @@ namespace _9499.GUI
 			this.comments.MouseLeave += new System.EventHandler(this.input_MouseLeave);			// 
 			// standardValues
 			// 
-			this.standardValues.Location = new System.Drawing.Point(176, 380);
+			this.standardValues.Location = new System.Drawing.Point(176, 346);
 			this.standardValues.Name = "standardValues";
 			this.standardValues.Size = new System.Drawing.Size(150, 24);
 			this.standardValues.TabIndex = 13;
@@ -433,7 +433,7 @@ namespace _9499.GUI
 			// labelFieldbusSegment
 			// 
 			this.labelFieldbusSegment.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Bold);
-			this.labelFieldbusSegment.Location = new System.Drawing.Point(4, 414);
+			this.labelFieldbusSegment.Location = new System.Drawing.Point(4, 376);
 			this.labelFieldbusSegment.Name = "labelFieldbusSegment";
 			this.labelFieldbusSegment.Size = new System.Drawing.Size(170, 26);
 			this.labelFieldbusSegment.Text = "Fieldbus segment";
@@ -443,7 +443,7 @@ namespace _9499.GUI
 			// 
 			this.fieldbusSegment.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.fieldbusSegment.Font = new System.Drawing.Font("Arial", 11F, System.Drawing.FontStyle.Bold);
-			this.fieldbusSegment.Location = new System.Drawing.Point(176, 414);
+			this.fieldbusSegment.Location = new System.Drawing.Point(176, 376);
 			this.fieldbusSegment.Name = "fieldbusSegment";
 			this.fieldbusSegment.Size = new System.Drawing.Size(150, 26);
 			this.fieldbusSegment.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
@@ -486,7 +486,7 @@ namespace _9499.GUI
 			this.Controls.Add(this.fieldbusSegment);
 			this.Font = new System.Drawing.Font("Arial", 9F);
 			this.Name = "SegmentLabelControl";
-			this.Size = new System.Drawing.Size(440, 448);
+			this.Size = new System.Drawing.Size(440, 408);
 			this.Load += new System.EventHandler(this.SegmentLabelControl_Load);
 			this.ResumeLayout(false);
 		}

@@ -211,7 +211,7 @@ namespace _9499.Tests
 			Assert.Equal("OK", opened.GetSegmentLabelData(0).FieldbusSegment);
 			Assert.Equal(doc.GetTrunkParticipantsData(0).ActualVoltage, opened.GetTrunkParticipantsData(0).ActualVoltage);
 
-			File.WriteAllText(file, File.ReadAllText(file).Replace("FF Power Supply", "Unknown Supply"));
+			File.WriteAllText(file, File.ReadAllText(file).Replace("Power Supply 28 V", "Unknown Supply"));
 			Assert.Equal(RetCodeEnum.enumErrorUsedUnknownPowerSupply, new Doc(main, "").OpenDocument(file));
 
 			view.Close();
@@ -257,7 +257,7 @@ namespace _9499.Tests
 			}
 			x.Append("</Input><Output><Time Value=\"01/02/2006\"/><FieldbusSegment Value=\"OK\"/></Output></SegmentLabel>");
 			x.Append("<Hosts Count=\"1\"><Host><Input><Type Value=\"Host\"/><TagName Value=\"H\"/><Activate Value=\"True\"/><OperatingCurrent Value=\"10\"/></Input><Output><Voltage Value=\"0\"/><Current Value=\"0\"/></Output></Host></Hosts>");
-			x.Append("<PowerSupplies Count=\"1\"><PowerSupply><Input><Type Value=\"FF Power Supply\"/><TagName Value=\"PS\"/><IdleVoltage Value=\"28\"/><NominalCurrent Value=\"500\"/><SourceResistance Value=\"0\"/><Terminator Value=\"True\"/><HostMasterIntegrated Value=\"False\"/></Input><Output><Voltage Value=\"0\"/><Current Value=\"0\"/></Output></PowerSupply></PowerSupplies>");
+			x.Append("<PowerSupplies Count=\"1\"><PowerSupply><Input><Type Value=\"Power Supply 28 V\"/><TagName Value=\"PS\"/><IdleVoltage Value=\"28\"/><NominalCurrent Value=\"500\"/><SourceResistance Value=\"0\"/><Terminator Value=\"True\"/><HostMasterIntegrated Value=\"False\"/></Input><Output><Voltage Value=\"0\"/><Current Value=\"0\"/></Output></PowerSupply></PowerSupplies>");
 			x.Append("<TrunkParticipants Count=\"4\">");
 			for (int i = 0; i < 4; i++)
 			{

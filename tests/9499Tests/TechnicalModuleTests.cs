@@ -106,5 +106,88 @@ namespace _9499.Tests
 			Segment load = Calculated("FF", x => x.FD(0, 1).OperatingCurrent = 150);
 			Assert.Contains(ErrorsEnum.tmFieldDeviceOperatingCurrentRange, load.FD(0, 1).FieldDeviceError.Cast<ErrorsEnum>());
 		}
+
+		static ErrorsEnum[] Codes(System.Collections.IEnumerable list)
+		{
+			return list.Cast<ErrorsEnum>().ToArray();
+		}
+
+		[Fact]
+		public void TerminatorRulesOfHostAndSupply()
+		{
+			Segment both = Calculated("FF", s => s.Host.Terminator = true);
+			Assert.Equal(new[] { ErrorsEnum.tmHostTooManyTerminators }, Codes(both.Host.HostError));
+			Assert.Equal(new[] { ErrorsEnum.tmPowerSupplyTooManyTerminators }, Codes(both.PowerSupply.PowerSupplyError));
+			Assert.Equal("ERROR", both.Label.FieldbusSegment);
+
+			Segment neither = Calculated("FF", s => s.PowerSupply.Terminator = false);
+			Assert.Equal(new[] { ErrorsEnum.tmHostTerminatorMissing }, Codes(neither.Host.HostError));
+
+			Segment pa = Calculated("PA", s => { s.PowerSupply.Terminator = false; s.Host.Terminator = true; });
+			Assert.Equal(new[] { ErrorsEnum.tmPowerSupplyTerminatorMissing }, Codes(pa.PowerSupply.PowerSupplyError));
+		}
+
+		[Fact]
+		public void TrunkParticipantsActivationOrderAndTerminator()
+		{
+			Segment gap = Calculated("FF", s => { s.SetTP(0, "not active", 0, false); s.TP(0).IsActive = false; s.SetTP(1, FourSpurs, 4, true); });
+			Assert.Equal(new[] { ErrorsEnum.tmTPNotActive }, Codes(gap.TP(0).TrunkParticipantsError));
+
+			Segment wrong = Calculated("FF", s => s.SetTP(1, FourSpurs, 4, false));
+			Assert.Equal(new[] { ErrorsEnum.tmTPWrongTerminatorPosition }, Codes(wrong.TP(0).TrunkParticipantsError));
+
+			Segment missing = Calculated("FF", s => s.SetTP(1, FourSpurs, 4, false));
+			missing.TP(0).Terminator = false;
+			missing.Calculate();
+			Assert.Equal(new[] { ErrorsEnum.tmTPTerminatorMissing }, Codes(missing.TP(1).TrunkParticipantsError));
+
+			Segment two = Calculated("FF", s => s.SetTP(1, FourSpurs, 4, true));
+			Assert.Equal(new[] { ErrorsEnum.tmTPTooManyTerminators }, Codes(two.TP(0).TrunkParticipantsError));
+			Assert.Equal(new[] { ErrorsEnum.tmTPTooManyTerminators }, Codes(two.TP(1).TrunkParticipantsError));
+		}
+
+		[Fact]
+		public void SpursOfTwelveSpurCouplersAreActivatedInAscendingOrder()
+		{
+			Segment s = Calculated("FF", x => { x.SetTP(0, TwelveSpurs, 3, true); x.FD(0, 1).Activate = false; });
+			Assert.Equal(new[] { ErrorsEnum.tmTPActivateSpursInAscendingOrder }, Codes(s.TP(0).TrunkParticipantsError));
+			Assert.Equal("ERROR", s.Label.FieldbusSegment);
+		}
+
+		[Theory]
+		[InlineData(11, 120, false)]
+		[InlineData(12, 91, true)]
+		public void SpurLengthLimitFollowsTheDeviceCount(int devices, double length, bool exceeded)
+		{
+			Segment s = Calculated("FF", x =>
+			{
+				x.SetTP(0, TwelveSpurs, devices, true);
+				for (int i = 0; i < devices; i++) x.FD(0, i).SpurCableLength = length;
+			});
+			Assert.Equal(exceeded, Codes(s.FD(0, 0).FieldDeviceError).Contains(ErrorsEnum.tmSpurLengthExceededError));
+			Assert.Equal(exceeded ? "ERROR" : "OK", s.Label.FieldbusSegment);
+		}
+
+		[Fact]
+		public void SegmentLongerThan1900IsAnError()
+		{
+			Segment s = Calculated("FF", x => x.Cable(1).Length = 1681);
+			Assert.Equal(new[] { ErrorsEnum.tmSegmentLengthExceededError }, Codes(s.Label.SegmentLabelError));
+			Assert.Equal("OK", Calculated("FF", x => x.Cable(1).Length = 1680).Label.FieldbusSegment);
+		}
+
+		[Fact]
+		public void SupplyOverloadAndUndervoltage()
+		{
+			Segment overload = Calculated("FF", s => s.PowerSupply.NominalCurrent = 50);
+			Assert.Equal(new[] { ErrorsEnum.tmTrunkOverloadError }, Codes(overload.PowerSupply.PowerSupplyError));
+
+			Segment spur = Calculated("FF", s => s.Label.DefaultFieldDeviceMinVoltage = 20);
+			Assert.Contains(ErrorsEnum.tmSpurUndervoltageError, Codes(spur.FD(0, 0).FieldDeviceError));
+
+			Segment trunk = Calculated("FF", s => s.PowerSupply.IdleVoltage = 12);
+			Assert.Contains(ErrorsEnum.tmTrunkUndervoltageError, Codes(trunk.TP(0).TrunkParticipantsError));
+			Assert.Equal("ERROR", trunk.Label.FieldbusSegment);
+		}
 	}
 }

@@ -140,7 +140,7 @@ namespace _9499.GUI
 			this.hostTag.TabIndex = 1;
 			this.hostTag.Validated += new System.EventHandler(this.hostTag_Validated);
 			this.hostTag.DoubleClick += new System.EventHandler(this.hostTag_DoubleClick);
-			this.hostTag.MouseHover += new System.EventHandler(this.hostTag_MouseHover);
+			this.hostTag.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.hostTag.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelType
@@ -182,7 +182,8 @@ namespace _9499.GUI
 			this.operatingCurrent.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.operatingCurrent.ZeroIsValid = true;
 			this.operatingCurrent.Validated += new System.EventHandler(this.operatingCurrent_Validated);
-			this.operatingCurrent.MouseHover += new System.EventHandler(this.operatingCurrent_MouseHover);
+			this.operatingCurrent.Tag = "mA";
+			this.operatingCurrent.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.operatingCurrent.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelCurrentUnit
@@ -230,7 +231,8 @@ namespace _9499.GUI
 			this.actualVoltage.Size = new System.Drawing.Size(56, 24);
 			this.actualVoltage.TabIndex = 27;
 			this.actualVoltage.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.actualVoltage.MouseHover += new System.EventHandler(this.actualVoltage_MouseHover);
+			this.actualVoltage.Tag = "V";
+			this.actualVoltage.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.actualVoltage.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelActualCurrent
@@ -251,7 +253,8 @@ namespace _9499.GUI
 			this.actualCurrent.Size = new System.Drawing.Size(56, 24);
 			this.actualCurrent.TabIndex = 29;
 			this.actualCurrent.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.actualCurrent.MouseHover += new System.EventHandler(this.actualCurrent_MouseHover);
+			this.actualCurrent.Tag = "mA";
+			this.actualCurrent.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.actualCurrent.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// cableFragmentControl1
@@ -483,35 +486,15 @@ namespace _9499.GUI
 
 		#region MaindFrame Status Bar Helper Methodes
 
-		private void hostTag_MouseHover(object sender, System.EventArgs e)
+		/// <summary>
+		/// The status bar shows the field's tool tip, its text and the unit kept in its Tag.
+		/// </summary>
+		private void control_MouseHover(object sender, System.EventArgs e)
 		{
 			if(ParentDoc != null && ParentDoc.MainForm != null)
 			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("hostTag.ToolTip"), (sender as Control).Text, "");
-			}
-		}
-
-		private void operatingCurrent_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("operatingCurrent.ToolTip"), (sender as Control).Text, "mA");
-			}
-		}
-
-		private void actualVoltage_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("actualVoltage.ToolTip"), (sender as Control).Text, "V");
-			}
-		}
-
-		private void actualCurrent_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("actualCurrent.ToolTip"), (sender as Control).Text, "mA");
+				Control control = (Control)sender;
+				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString(control.Name + ".ToolTip"), control.Text, (string)control.Tag);
 			}
 		}
 

@@ -175,7 +175,6 @@ namespace _9499.GUI
 			this.Name = "MainForm";
 			this.Text = ApplicationName;
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.MdiChildActivate += new System.EventHandler(this.MainForm_MdiChildActivate);
 			((System.ComponentModel.ISupportInitialize)(this.statusBarPanelLeft)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.statusBarPanelRight)).EndInit();
 			this.ResumeLayout(false);
@@ -443,10 +442,6 @@ namespace _9499.GUI
 			}
 		}
 
-		private void MainForm_MdiChildActivate(object sender, System.EventArgs e)
-		{
-			EnableMenuItemsByActiveView(ActiveView != null ? ActiveView.SelectedTabPageIndex : 0);
-		}
 
 		#endregion
 	}

@@ -127,7 +127,7 @@ namespace _9499.GUI
 			this.psType.Size = new System.Drawing.Size(198, 23);
 			this.psType.TabIndex = 1;
 			this.psType.SelectedIndexChanged += new System.EventHandler(this.psType_SelectedIndexChanged);
-			this.psType.MouseHover += new System.EventHandler(this.psType_MouseHover);
+			this.psType.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.psType.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelTag
@@ -148,7 +148,7 @@ namespace _9499.GUI
 			this.psTag.TabIndex = 2;
 			this.psTag.Validated += new System.EventHandler(this.psTag_Validated);
 			this.psTag.DoubleClick += new System.EventHandler(this.psTag_DoubleClick);
-			this.psTag.MouseHover += new System.EventHandler(this.psTag_MouseHover);
+			this.psTag.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.psTag.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelIdleVoltage
@@ -173,7 +173,8 @@ namespace _9499.GUI
 			this.idleVoltage.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.idleVoltage.ZeroIsValid = true;
 			this.idleVoltage.Validated += new System.EventHandler(this.idleVoltage_Validated);
-			this.idleVoltage.MouseHover += new System.EventHandler(this.idleVoltage_MouseHover);
+			this.idleVoltage.Tag = "V";
+			this.idleVoltage.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.idleVoltage.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelIdleVoltageUnit
@@ -207,7 +208,8 @@ namespace _9499.GUI
 			this.nominalCurrent.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.nominalCurrent.ZeroIsValid = true;
 			this.nominalCurrent.Validated += new System.EventHandler(this.nominalCurrent_Validated);
-			this.nominalCurrent.MouseHover += new System.EventHandler(this.nominalCurrent_MouseHover);
+			this.nominalCurrent.Tag = "mA";
+			this.nominalCurrent.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.nominalCurrent.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelNominalCurrentUnit
@@ -294,7 +296,8 @@ namespace _9499.GUI
 			this.actualVoltage.Size = new System.Drawing.Size(56, 24);
 			this.actualVoltage.TabIndex = 32;
 			this.actualVoltage.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.actualVoltage.MouseHover += new System.EventHandler(this.actualVoltage_MouseHover);
+			this.actualVoltage.Tag = "V";
+			this.actualVoltage.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.actualVoltage.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// labelActualCurrent
@@ -315,7 +318,8 @@ namespace _9499.GUI
 			this.actualCurrent.Size = new System.Drawing.Size(56, 24);
 			this.actualCurrent.TabIndex = 34;
 			this.actualCurrent.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.actualCurrent.MouseHover += new System.EventHandler(this.actualCurrent_MouseHover);
+			this.actualCurrent.Tag = "mA";
+			this.actualCurrent.MouseHover += new System.EventHandler(this.control_MouseHover);
 			this.actualCurrent.MouseLeave += new System.EventHandler(this.control_MouseLeave);
 			// 
 			// errorProvider1
@@ -675,51 +679,15 @@ namespace _9499.GUI
 
 		#region MaindFrame Status Bar Helper Methodes
 
-		private void psType_MouseHover(object sender, System.EventArgs e)
+		/// <summary>
+		/// The status bar shows the field's tool tip, its text and the unit kept in its Tag.
+		/// </summary>
+		private void control_MouseHover(object sender, System.EventArgs e)
 		{
 			if(ParentDoc != null && ParentDoc.MainForm != null)
 			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("psType.ToolTip"), (sender as Control).Text, "");
-			}
-		}
-
-		private void psTag_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("psTag.ToolTip"), (sender as Control).Text, "");
-			}
-		}
-
-		private void idleVoltage_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("idleVoltage.ToolTip"), (sender as Control).Text, "V");
-			}
-		}
-
-		private void nominalCurrent_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("nominalCurrent.ToolTip"), (sender as Control).Text, "mA");
-			}
-		}
-
-		private void actualVoltage_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("actualVoltage.ToolTip"), (sender as Control).Text, "V");
-			}
-		}
-
-		private void actualCurrent_MouseHover(object sender, System.EventArgs e)
-		{
-			if(ParentDoc != null && ParentDoc.MainForm != null)
-			{
-				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString("actualCurrent.ToolTip"), (sender as Control).Text, "mA");
+				Control control = (Control)sender;
+				ParentDoc.MainForm.LeftStatusBarPanelText(rm.GetString(control.Name + ".ToolTip"), control.Text, (string)control.Tag);
 			}
 		}
 

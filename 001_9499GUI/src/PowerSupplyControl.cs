@@ -572,12 +572,9 @@ namespace _9499.GUI
 			toolTip1.SetToolTip(this.actualCurrent, rm.GetString("actualCurrent.ToolTip"));
 			psType.DisplayMember = "Type";
 			psType.DropDownWidth = 320;
-			if(aPowerSupplyTypes != null)
+			for(int i = 0; i < aPowerSupplyTypes.Count; i++)
 			{
-				for(int i = 0; i < aPowerSupplyTypes.Count; i++)
-				{
-					psType.Items.Add(aPowerSupplyTypes[i]);
-				}
+				psType.Items.Add(aPowerSupplyTypes[i]);
 			}
 			SetProperties();
 		}

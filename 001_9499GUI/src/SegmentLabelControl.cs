@@ -27,10 +27,8 @@ namespace _9499.GUI
 		private ComboBoxWithoutMouseWheel                  measureSystem;
 		private System.Windows.Forms.Label                 labelTrunkCableType;
 		private ComboBoxWithoutMouseWheel                  trunkCableType;
-		private System.Windows.Forms.Label                 trunkCableValue;
 		private System.Windows.Forms.Label                 labelSpurCableType;
 		private ComboBoxWithoutMouseWheel                  spurCableType;
-		private System.Windows.Forms.Label                 spurCableValue;
 		private System.Windows.Forms.Label                 labelTemperature;
 		private NumericTextBox                             temperature;
 		private System.Windows.Forms.Label                 temperatureUnit;
@@ -46,7 +44,8 @@ namespace _9499.GUI
 		private System.Windows.Forms.Label                 labelSpurShortCircuit;
 		private ComboBoxWithoutMouseWheel                  spurShortCircuit;
 		private System.Windows.Forms.Label                 labelComments;
-		private System.Windows.Forms.TextBox               comments;		private System.Windows.Forms.Button                standardValues;
+		private System.Windows.Forms.TextBox               comments;
+		private System.Windows.Forms.Button                standardValues;
 		private System.Windows.Forms.Label                 labelFieldbusSegment;
 		private System.Windows.Forms.Label                 fieldbusSegment;
 		private System.Windows.Forms.ToolTip               toolTip1;
@@ -97,10 +96,8 @@ namespace _9499.GUI
 			this.measureSystem = new ComboBoxWithoutMouseWheel();
 			this.labelTrunkCableType = new System.Windows.Forms.Label();
 			this.trunkCableType = new ComboBoxWithoutMouseWheel();
-			this.trunkCableValue = new System.Windows.Forms.Label();
 			this.labelSpurCableType = new System.Windows.Forms.Label();
 			this.spurCableType = new ComboBoxWithoutMouseWheel();
-			this.spurCableValue = new System.Windows.Forms.Label();
 			this.labelTemperature = new System.Windows.Forms.Label();
 			this.temperature = new NumericTextBox();
 			this.temperatureUnit = new System.Windows.Forms.Label();
@@ -116,7 +113,8 @@ namespace _9499.GUI
 			this.labelSpurShortCircuit = new System.Windows.Forms.Label();
 			this.spurShortCircuit = new ComboBoxWithoutMouseWheel();
 			this.labelComments = new System.Windows.Forms.Label();
-			this.comments = new System.Windows.Forms.TextBox();			this.standardValues = new System.Windows.Forms.Button();
+			this.comments = new System.Windows.Forms.TextBox();
+			this.standardValues = new System.Windows.Forms.Button();
 			this.labelFieldbusSegment = new System.Windows.Forms.Label();
 			this.fieldbusSegment = new System.Windows.Forms.Label();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -226,13 +224,6 @@ namespace _9499.GUI
 			this.trunkCableType.MouseHover += new System.EventHandler(this.input_MouseHover);
 			this.trunkCableType.MouseLeave += new System.EventHandler(this.input_MouseLeave);
 			// 
-			// trunkCableValue
-			// 
-			this.trunkCableValue.Location = new System.Drawing.Point(290, 122);
-			this.trunkCableValue.Name = "trunkCableValue";
-			this.trunkCableValue.Size = new System.Drawing.Size(146, 22);
-			this.trunkCableValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			// 
 			// labelSpurCableType
 			// 
 			this.labelSpurCableType.Location = new System.Drawing.Point(4, 146);
@@ -251,13 +242,6 @@ namespace _9499.GUI
 			this.spurCableType.SelectedIndexChanged += new System.EventHandler(this.spurCableType_SelectedIndexChanged);
 			this.spurCableType.MouseHover += new System.EventHandler(this.input_MouseHover);
 			this.spurCableType.MouseLeave += new System.EventHandler(this.input_MouseLeave);
-			// 
-			// spurCableValue
-			// 
-			this.spurCableValue.Location = new System.Drawing.Point(290, 146);
-			this.spurCableValue.Name = "spurCableValue";
-			this.spurCableValue.Size = new System.Drawing.Size(146, 22);
-			this.spurCableValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelTemperature
 			// 
@@ -420,7 +404,8 @@ namespace _9499.GUI
 			this.comments.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.comments.Validated += new System.EventHandler(this.textField_Validated);
 			this.comments.MouseHover += new System.EventHandler(this.input_MouseHover);
-			this.comments.MouseLeave += new System.EventHandler(this.input_MouseLeave);			// 
+			this.comments.MouseLeave += new System.EventHandler(this.input_MouseLeave);
+			// 
 			// standardValues
 			// 
 			this.standardValues.Location = new System.Drawing.Point(176, 346);
@@ -462,10 +447,8 @@ namespace _9499.GUI
 			this.Controls.Add(this.measureSystem);
 			this.Controls.Add(this.labelTrunkCableType);
 			this.Controls.Add(this.trunkCableType);
-			this.Controls.Add(this.trunkCableValue);
 			this.Controls.Add(this.labelSpurCableType);
 			this.Controls.Add(this.spurCableType);
-			this.Controls.Add(this.spurCableValue);
 			this.Controls.Add(this.labelTemperature);
 			this.Controls.Add(this.temperature);
 			this.Controls.Add(this.temperatureUnit);
@@ -481,7 +464,8 @@ namespace _9499.GUI
 			this.Controls.Add(this.labelSpurShortCircuit);
 			this.Controls.Add(this.spurShortCircuit);
 			this.Controls.Add(this.labelComments);
-			this.Controls.Add(this.comments);			this.Controls.Add(this.standardValues);
+			this.Controls.Add(this.comments);
+			this.Controls.Add(this.standardValues);
 			this.Controls.Add(this.labelFieldbusSegment);
 			this.Controls.Add(this.fieldbusSegment);
 			this.Font = new System.Drawing.Font("Arial", 9F);
@@ -624,10 +608,6 @@ namespace _9499.GUI
 
 		private double CableValue(int index)
 		{
-			if(SegmentLabelObject == null || index < 0 || index >= SegmentLabelObject.ValueCableTypes.Count)
-			{
-				return 0;
-			}
 			return Convert.ToDouble(SegmentLabelObject.ValueCableTypes[index]);
 		}
 
@@ -644,23 +624,6 @@ namespace _9499.GUI
 				}
 			}
 			return -1;
-		}
-
-		/// <summary>
-		/// The cable's value in the units of the measure system, e.g. "44 Ohm/km (loop)".
-		/// </summary>
-		private string CableValueText(int index)
-		{
-			if(index < 0)
-			{
-				return "";
-			}
-			double value = CableValue(index);
-			if(IsImperial)
-			{
-				return ConvertUnits.OhmKmToOhmFeet(value).ToString() + " " + Doc.UnitOhmOver1000FootAsString;
-			}
-			return value.ToString() + " " + Doc.UnitOhmOverKmAsString;
 		}
 
 		#endregion
@@ -704,8 +667,6 @@ namespace _9499.GUI
 			measureSystem.SelectedIndex = measureSystem.FindStringExact(SegmentLabelObject.MeasureSystem);
 			trunkCableType.SelectedIndex = SegmentLabelObject.DefaultTrunkCableIndex;
 			spurCableType.SelectedIndex = SegmentLabelObject.DefaultSpurCableIndex;
-			trunkCableValue.Text = CableValueText(trunkCableType.SelectedIndex);
-			spurCableValue.Text = CableValueText(spurCableType.SelectedIndex);
 			MaxAmbientTemperature = SegmentLabelObject.MaxAvailableTemperature;
 			DefaultFieldDeviceLoad = SegmentLabelObject.DefaultFieldDeviceLoad;
 			DefaultSpurLength = SegmentLabelObject.DefaultSpurLength;

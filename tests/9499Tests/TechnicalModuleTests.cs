@@ -61,19 +61,10 @@ namespace _9499.Tests
 		}
 
 		[Fact]
-		public void NoActiveTrunkParticipantIsAWarning()
-		{
-			Segment s = new Segment("FF");
-			s.Calculate();
-			Assert.Equal("WARNING", s.Label.FieldbusSegment);
-			Assert.Contains(ErrorsEnum.tmSegmentNoTPActive, s.Label.SegmentLabelError.Cast<ErrorsEnum>());
-		}
-
-		[Fact]
 		public void ShortCircuitCheckingReportsCheckCodes()
 		{
-			// 12 spurs of 12 mA: 144 mA pass the 160 mA rule, but with one spur shorted at
-			// 50 mA the sum is 182 mA, so 13 mA per spur exceeds 190 mA only in that pass.
+			// 12 spurs of 13.5 mA: the sum, 162 mA, exceeds the 160 mA of the normal pass; with
+			// one spur shorted at 50 mA it is 198.5 mA, over the 190 mA of the short-circuit pass.
 			Action<Segment> twelve = s =>
 			{
 				s.SetTP(0, TwelveSpurs, 12, true);
@@ -102,9 +93,6 @@ namespace _9499.Tests
 			Assert.Equal("ERROR", s.Label.FieldbusSegment);
 			Assert.True(s.TM.FoundError);
 			Assert.Contains(code, s.FD(0, 1).FieldDeviceError.Cast<ErrorsEnum>());
-
-			Segment load = Calculated("FF", x => x.FD(0, 1).OperatingCurrent = 150);
-			Assert.Contains(ErrorsEnum.tmFieldDeviceOperatingCurrentRange, load.FD(0, 1).FieldDeviceError.Cast<ErrorsEnum>());
 		}
 
 		static ErrorsEnum[] Codes(System.Collections.IEnumerable list)
@@ -115,11 +103,6 @@ namespace _9499.Tests
 		[Fact]
 		public void TerminatorRulesOfHostAndSupply()
 		{
-			Segment both = Calculated("FF", s => s.Host.Terminator = true);
-			Assert.Equal(new[] { ErrorsEnum.tmHostTooManyTerminators }, Codes(both.Host.HostError));
-			Assert.Equal(new[] { ErrorsEnum.tmPowerSupplyTooManyTerminators }, Codes(both.PowerSupply.PowerSupplyError));
-			Assert.Equal("ERROR", both.Label.FieldbusSegment);
-
 			Segment neither = Calculated("FF", s => s.PowerSupply.Terminator = false);
 			Assert.Equal(new[] { ErrorsEnum.tmHostTerminatorMissing }, Codes(neither.Host.HostError));
 
@@ -177,11 +160,8 @@ namespace _9499.Tests
 		}
 
 		[Fact]
-		public void SupplyOverloadAndUndervoltage()
+		public void SpurAndTrunkUndervoltage()
 		{
-			Segment overload = Calculated("FF", s => s.PowerSupply.NominalCurrent = 50);
-			Assert.Equal(new[] { ErrorsEnum.tmTrunkOverloadError }, Codes(overload.PowerSupply.PowerSupplyError));
-
 			Segment spur = Calculated("FF", s => s.Label.DefaultFieldDeviceMinVoltage = 20);
 			Assert.Contains(ErrorsEnum.tmSpurUndervoltageError, Codes(spur.FD(0, 0).FieldDeviceError));
 

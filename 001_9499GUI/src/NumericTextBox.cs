@@ -73,8 +73,17 @@ namespace _9499.GUI
 			base.OnEnter(e);
 		}
 
+		/// <summary>
+		/// A text that is not a number (empty, a lone minus or separator) becomes 0 before the
+		/// Validated handlers read it.
+		/// </summary>
 		protected override void OnValidated(EventArgs e)
 		{
+			double value;
+			if(!Double.TryParse(Text, out value))
+			{
+				Text = "0";
+			}
 			base.OnValidated(e);
 			textOnEnter = null;
 		}

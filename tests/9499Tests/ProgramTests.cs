@@ -105,6 +105,12 @@ namespace _9499.Tests
 			Assert.Single(ok);
 			Assert.StartsWith("Segment | OK | ", ok[0]);
 
+			NumericTextBox emptied = Ui.Find<NumericTextBox>(Spur(view, 1, 3), "spurCurrent");
+			Ui.Type(emptied, "");
+			Assert.Equal("0", emptied.Text);
+			Assert.Equal(0, view.Document.GetFieldDeviceData(2).OperatingCurrent);
+			Assert.Contains(ErrorList(view), e => e.StartsWith("TP 1 - Spur 3 |  | "));
+
 			NumericTextBox load = Ui.Find<NumericTextBox>(Spur(view, 1, 2), "spurCurrent");
 			Assert.True(Ui.KeyRefused(load, 'a'));
 			Assert.False(Ui.KeyRefused(load, '5'));

@@ -263,6 +263,7 @@ namespace _9499.GUI
 		/// </summary>
 		public bool CloseDocument(Doc doc)
 		{
+			doc.View.ValidateChildren();
 			if(!doc.IsDirty)
 			{
 				return true;
@@ -280,11 +281,12 @@ namespace _9499.GUI
 		#endregion
 
 		/// <summary>
-		/// Closing validates only the active control, as in each project window.
+		/// Validates nothing here: Mono closes the project windows before it calls this, and
+		/// CloseDocument has each of them validate its focused box first.
 		/// </summary>
 		public override bool ValidateChildren()
 		{
-			return Validate();
+			return true;
 		}
 
 		#region Commands

@@ -248,12 +248,15 @@ namespace _9499.GUI
 		#endregion
 
 		/// <summary>
-		/// Mono validates every child when a window closes, which writes unchanged fields back
-		/// and marks the document changed; like Windows, only the active control is validated.
+		/// Mono validates every child when a window closes, which writes unchanged and hidden
+		/// fields back and marks the document changed. As on Windows, only the focused box is
+		/// validated: moving the focus off it to the tab control validates it, and its Validated
+		/// handler writes the value into the document.
 		/// </summary>
 		public override bool ValidateChildren()
 		{
-			return Validate();
+			ActiveControl = tabControl1;
+			return true;
 		}
 
 		#region Component Designer generated code

@@ -220,6 +220,18 @@ namespace _9499.Tests
 			File.WriteAllText(file, File.ReadAllText(file).Replace("Power Supply 28 V", "Unknown Supply"));
 			Assert.Equal(RetCodeEnum.enumErrorUsedUnknownPowerSupply, new Doc(main, "").OpenDocument(file));
 
+			// A value typed into the focused box, not yet validated, reaches the document when the
+			// program is closed; the save prompt, answered Cancel, keeps the window open.
+			Control current = Ui.Find<Control>(Ui.Find<Control>(view, "host1"), "operatingCurrent");
+			view.ActiveControl = current;
+			current.Text = "15";
+			Ui.AnswerMessageBox("Cancel");
+			main.Close();
+			Assert.False(view.IsDisposed);
+			Assert.True(doc.IsDirty);
+			Assert.Equal(15, doc.GetHostData(0).OperatingCurrent);
+
+			doc.IsDirty = false;
 			view.Close();
 			Assert.True(view.IsDisposed);
 			main.Close();

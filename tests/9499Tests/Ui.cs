@@ -28,6 +28,31 @@ namespace _9499.Tests
 			Raise(box, "OnValidated", EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Clicks the button with the given text on the next message box that opens.
+		/// </summary>
+		public static void AnswerMessageBox(string button)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					foreach (Control control in form.Controls)
+					{
+						if (control is Button && control.Text == button)
+						{
+							timer.Dispose();
+							((Button)control).PerformClick();
+							return;
+						}
+					}
+				}
+			};
+			timer.Start();
+		}
+
 		public static bool KeyRefused(Control box, char key)
 		{
 			KeyPressEventArgs e = new KeyPressEventArgs(key);

@@ -54,7 +54,6 @@ namespace _9499.GUI
 
 		public double NumericValue
 		{
-			get { return Text.Length == 0 ? 0 : Convert.ToDouble(Text); }
 			set { Text = value.ToString(); }
 		}
 

@@ -1237,10 +1237,10 @@ namespace _9499.GUI
 			writer.Editor(fld.Editor);
 			writer.TCableType(fld.DefaultTrunkCableIndex);
 			writer.SCableType(fld.DefaultSpurCableIndex);
-			writer.Temperature(fld.MaxAvailableTemperature.ToString());
-			writer.FDLoad(fld.DefaultFieldDeviceLoad.ToString());
-			writer.SLength(fld.DefaultSpurLength.ToString());
-			writer.FDMinVoltage(fld.DefaultFieldDeviceMinVoltage.ToString());
+			writer.Temperature(fld.MaxAvailableTemperature.ToString(CultureInfo.InvariantCulture));
+			writer.FDLoad(fld.DefaultFieldDeviceLoad.ToString(CultureInfo.InvariantCulture));
+			writer.SLength(fld.DefaultSpurLength.ToString(CultureInfo.InvariantCulture));
+			writer.FDMinVoltage(fld.DefaultFieldDeviceMinVoltage.ToString(CultureInfo.InvariantCulture));
 			writer.SpurChecking(Doc.YesAsString);
 			writer.MeasureSystem(fld.MeasureSystem);
 			writer.Save();

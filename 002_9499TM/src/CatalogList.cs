@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections;
+using System.Globalization;
 
 namespace _9499.TM
 {
@@ -267,26 +268,26 @@ namespace _9499.TM
 						aAtributes = auxiliarClass.ReadStandardDefaultAtributeFour(reader, "EnviromentTemperature");
 						range.SegmentLabelMaxAvailableTemperatureMin = Convert.ToInt32((string)(aAtributes[0]));
 						range.SegmentLabelMaxAvailableTemperatureMax = Convert.ToInt32((string)(aAtributes[1]));
-						segment.MaxAvailableTemperature = Convert.ToDouble((string)(aAtributes[2]));
-						segment.StandardMaxAvailableTemperature = Convert.ToDouble((string)(aAtributes[3]));
+						segment.MaxAvailableTemperature = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
+						segment.StandardMaxAvailableTemperature = Convert.ToDouble((string)(aAtributes[3]), CultureInfo.InvariantCulture);
 
 						aAtributes = auxiliarClass.ReadStandardDefaultAtributeFour(reader,"DefaultFDLoad");
-						range.SegmentLabelDefaultFieldDeviceLoadMin = Convert.ToDouble((string)(aAtributes[0]));
-						range.SegmentLabelDefaultFieldDeviceLoadMax = Convert.ToDouble((string)(aAtributes[1]));
-						segment.DefaultFieldDeviceLoad = Convert.ToDouble((string)(aAtributes[2]));
-						segment.StandardDefaultFieldDeviceLoad = Convert.ToDouble((string)(aAtributes[3]));
+						range.SegmentLabelDefaultFieldDeviceLoadMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+						range.SegmentLabelDefaultFieldDeviceLoadMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+						segment.DefaultFieldDeviceLoad = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
+						segment.StandardDefaultFieldDeviceLoad = Convert.ToDouble((string)(aAtributes[3]), CultureInfo.InvariantCulture);
 
 						aAtributes = auxiliarClass.ReadStandardDefaultAtributeFour(reader,"DefaultSpurLengths");
 						range.SegmentLabelDefaultSpurLengthMin = Convert.ToInt32((string)(aAtributes[0]));
 						range.SegmentLabelDefaultSpurLengthMax = Convert.ToInt32((string)(aAtributes[1]));
-						segment.DefaultSpurLength = Convert.ToDouble((string)(aAtributes[2]));
-						segment.StandardDefaultSpurLength = Convert.ToDouble((string)(aAtributes[3]));
+						segment.DefaultSpurLength = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
+						segment.StandardDefaultSpurLength = Convert.ToDouble((string)(aAtributes[3]), CultureInfo.InvariantCulture);
 
 						aAtributes = auxiliarClass.ReadStandardDefaultAtributeFour(reader,"FDMinVoltage");
-						range.SegmentLabelDefaultFieldDeviceMinVoltageMin = Convert.ToDouble((string)(aAtributes[0]));
-						range.SegmentLabelDefaultFieldDeviceMinVoltageMax = Convert.ToDouble((string)(aAtributes[1]));
-						segment.DefaultFieldDeviceMinVoltage = Convert.ToDouble((string)(aAtributes[2]));
-						segment.StandardDefaultFieldDeviceMinVoltage = Convert.ToDouble((string)(aAtributes[3]));
+						range.SegmentLabelDefaultFieldDeviceMinVoltageMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+						range.SegmentLabelDefaultFieldDeviceMinVoltageMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+						segment.DefaultFieldDeviceMinVoltage = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
+						segment.StandardDefaultFieldDeviceMinVoltage = Convert.ToDouble((string)(aAtributes[3]), CultureInfo.InvariantCulture);
 
 						segment.SpurShortCircuitChecking = auxiliarClass.ReadDefaultStringAtribute(reader, "SpurShortCircuitChecking");
 
@@ -324,14 +325,14 @@ namespace _9499.TM
 							host.Activate = auxiliarClass.ReadDefaultBoolAtribute(reader,"Activate");
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "OperatingCurrent");
-							range.HostOperatingCurrentMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.HostOperatingCurrentMax = Convert.ToDouble((string)(aAtributes[1]));
-							host.OperatingCurrent = Convert.ToDouble((string)(aAtributes[2]));
+							range.HostOperatingCurrentMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.HostOperatingCurrentMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							host.OperatingCurrent = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							// Only the Default of UtpMin is kept; its Min and Max are read and
 							// dropped.
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "UtpMin");
-							host.UtpMin = Convert.ToDouble((string)(aAtributes[2]));
+							host.UtpMin = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							host.Terminator = auxiliarClass.ReadDefaultBoolAtribute(reader,"Terminator");
 
@@ -369,17 +370,17 @@ namespace _9499.TM
 							powerSupply.TagName = auxiliarClass.ReadDefaultStringAtribute(reader,"TagName");
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "IdleVoltage");
-							range.PowerSupplyIdleVoltageMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.PowerSupplyIdleVoltageMax = Convert.ToDouble((string)(aAtributes[1]));
-							powerSupply.IdleVoltage = Convert.ToDouble((string)(aAtributes[2]));
+							range.PowerSupplyIdleVoltageMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.PowerSupplyIdleVoltageMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							powerSupply.IdleVoltage = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "NominalCurrent");
-							range.PowerSupplyNominalCurrentMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.PowerSupplyNominalCurrentMax = Convert.ToDouble((string)(aAtributes[1]));
-							powerSupply.NominalCurrent = Convert.ToDouble((string)(aAtributes[2]));
+							range.PowerSupplyNominalCurrentMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.PowerSupplyNominalCurrentMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							powerSupply.NominalCurrent = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "SourceResistance");
-							powerSupply.SourceResistance = Convert.ToDouble((string)(aAtributes[2]));
+							powerSupply.SourceResistance = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							powerSupply.Terminator = auxiliarClass.ReadDefaultBoolAtribute(reader,"Terminator");
 
@@ -433,7 +434,7 @@ namespace _9499.TM
 							trunkParticipants.Terminator = auxiliarClass.ReadDefaultBoolAtribute(reader,"Terminator");
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "UtpMin");
-							trunkParticipants.UtpMin = Convert.ToDouble((string)(aAtributes[2]));
+							trunkParticipants.UtpMin = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							// The value is read as a double and then truncated to int; for example
 							// 2.9 becomes 2.
@@ -520,14 +521,14 @@ namespace _9499.TM
 							fieldDevice.TagName = auxiliarClass.ReadDefaultStringAtribute(reader,"TagName");
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "Load");
-							range.FieldDeviceOperatingCurrentMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.FieldDeviceOperatingCurrentMax = Convert.ToDouble((string)(aAtributes[1]));
-							fieldDevice.OperatingCurrent = Convert.ToDouble((string)(aAtributes[2]));
+							range.FieldDeviceOperatingCurrentMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.FieldDeviceOperatingCurrentMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							fieldDevice.OperatingCurrent = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "SpurCableType");
-							range.FieldDeviceCableTypeMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.FieldDeviceCableTypeMax = Convert.ToDouble((string)(aAtributes[1]));
-							fieldDevice.SpurCableType = Convert.ToDouble((string)(aAtributes[2]));
+							range.FieldDeviceCableTypeMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.FieldDeviceCableTypeMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							fieldDevice.SpurCableType = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "SpurLength");
 							// The length uses Convert.ToInt32, so a value with decimals throws
@@ -560,9 +561,9 @@ namespace _9499.TM
 						reader.ReadStartElement("Input");
 
 							aAtributes = auxiliarClass.ReadDefaultAtribute(reader, "Type");
-							range.CableFragmentCableTypeMin = Convert.ToDouble((string)(aAtributes[0]));
-							range.CableFragmentCableTypeMax = Convert.ToDouble((string)(aAtributes[1]));
-							cable.Type = Convert.ToDouble((string)(aAtributes[2]));
+							range.CableFragmentCableTypeMin = Convert.ToDouble((string)(aAtributes[0]), CultureInfo.InvariantCulture);
+							range.CableFragmentCableTypeMax = Convert.ToDouble((string)(aAtributes[1]), CultureInfo.InvariantCulture);
+							cable.Type = Convert.ToDouble((string)(aAtributes[2]), CultureInfo.InvariantCulture);
 
 							auxiliarClass.ReadDefaultStringAtribute(reader,"TypeDescription");
 

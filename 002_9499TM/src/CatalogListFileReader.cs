@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Collections;
+using System.Globalization;
 
 
 namespace _9499.TM
@@ -172,9 +173,8 @@ namespace _9499.TM
 			}
 			reader.ReadStartElement(reader.LocalName);
 
-			// Parsing uses the current culture, so in a locale with a decimal comma, "0.5" is read
-			// differently.
-			return Convert.ToDouble(valueStr);
+			// The catalogue writes decimals with a point, whatever the current culture.
+			return Convert.ToDouble(valueStr, CultureInfo.InvariantCulture);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace _9499.TM
 		RangeAndDefaultValues9499 range = null;
 		FieldDeviceObject fd1 = null;
 		/// <summary>
-		/// Counts active DI/DO boxes. Only CheckTrunkParticipantsData adds to it, and
+		/// Counts active DI/DO boxes. Only CheckTrunkParticipantsData counts it anew, and
 		/// CheckFieldDeviceDataRanges reads it, so the trunk check must run first for the device
 		/// limit to include boxes.
 		/// </summary>
@@ -406,6 +406,7 @@ namespace _9499.TM
 		{
 			bool retVal = true;
 			bool tActiveFound = false;
+			countDIDOBox = 0;
 			int TerminatorCount = 0;
 			int Terminator = 0;
 

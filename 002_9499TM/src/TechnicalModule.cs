@@ -824,12 +824,14 @@ namespace _9499.TM
                 HostObject host = (HostObject)aHost[0];
                 host.ActualCurrent = 0;
                 host.ActualVoltage = 0;
+                host.HostError.Clear();
                 aHost.RemoveAt(0);
                 aHost.Insert(0, host);
 
                 PowerSupplyObject powerSupply = (PowerSupplyObject)aPowerSupply[0];
                 powerSupply.ActualCurrent = 0;
                 powerSupply.ActualVoltage = 0;
+                powerSupply.PowerSupplyError.Clear();
                 aPowerSupply.RemoveAt(0);
                 aPowerSupply.Insert(0, powerSupply);
 
@@ -857,6 +859,11 @@ namespace _9499.TM
                     trunk.UtpMin = trunkAct.UtpMin;
                     aTrunkParticipant.RemoveAt(i);
                     aTrunkParticipant.Insert(i, trunk);
+                }
+
+                for (int i = 0; i < aCableFragment.Count; i++)
+                {
+                    ((CableFragmentObject)aCableFragment[i]).CableFragmentError.Clear();
                 }
 
                 for (int i = 0; i < aFieldDevice.Count; i++)
@@ -1505,20 +1512,20 @@ namespace _9499.TM
         }
 
         /// <summary>
-        /// Rounds to the given number of decimals, taking a digit of 5 upward. The decimal
-        /// separator is looked for as a comma. When the string has no comma, or has no more
-        /// decimals than requested, the number is returned unchanged.
+        /// Rounds to the given number of decimals, taking a digit of 5 upward. The number is
+        /// written with 15 fixed decimals, never in exponent form, and the current culture's
+        /// decimal separator is looked for.
         /// </summary>
         private double RoundDouble(double number, int digits)
         {
-            string tempS = Convert.ToString(number);
-            int index = tempS.LastIndexOf(",");
+            string tempS = number.ToString("F15");
+            int index = tempS.LastIndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
             if ((tempS.Length - (index + 1)) <= digits || index == -1)
             {
                 return (number);
             }
-            // This takes the first digit past the kept decimals. With "1,2345" and digits 3 it is
-            // "5", so the result is 1,234 + 0,001 = 1,235.
+            // This takes the first digit past the kept decimals. With "1.2345" and digits 3 it is
+            // "5", so the result is 1.234 + 0.001 = 1.235.
             string lastDecimal = tempS.Substring(index + digits + 1, 1);
             double lastDecimalNumber = Convert.ToInt32(lastDecimal);
             double newNumber;

@@ -18,9 +18,9 @@ namespace _9499.Tests
 		public ArrayList Labels = new ArrayList(), Cables = new ArrayList(), FieldDevices = new ArrayList(),
 			Hosts = new ArrayList(), PowerSupplies = new ArrayList(), TrunkParticipants = new ArrayList();
 
-		public Segment(string topology)
+		public Segment(string topology, string culture = "")
 		{
-			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
 			TM.ProjectPath = Application.StartupPath;
 			TM.ReadCatalogFile();
 			TM.Topology = topology;

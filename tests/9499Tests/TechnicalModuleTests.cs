@@ -10,9 +10,9 @@ namespace _9499.Tests
 		const string FourSpurs = "9411/11-2..-30";
 		const string TwelveSpurs = "9411/21-2..-41";
 
-		static Segment Calculated(string topology, Action<Segment> change)
+		static Segment Calculated(string topology, Action<Segment> change, string culture = "")
 		{
-			Segment s = new Segment(topology);
+			Segment s = new Segment(topology, culture);
 			if (topology == "PA")
 			{
 				s.PowerSupplies[0] = Segment.Copy((PowerSupplyObject)s.TM.PowerSupplyTypes[1]);
@@ -58,6 +58,22 @@ namespace _9499.Tests
 			double expected = s.TP(0).ActualCurrent + (topology == "FF" ? s.Host.ActualCurrent : 0);
 			Assert.Equal(expected, s.PowerSupply.ActualCurrent, 6);
 			Assert.True(s.PowerSupply.ActualCurrent > 0);
+		}
+
+		[Fact]
+		public void ADecimalCommaCultureReadsTheCatalogueAndRoundsAlike()
+		{
+			// The catalogue writes 0.85 and 0.005 with a point; the solver rounds its steps to 3
+			// decimals. A coupler with no spur on squares 0.005 A, which prints as 2.5E-05.
+			foreach (Action<Segment> change in new Action<Segment>[] { null, s => s.SetTP(0, FourSpurs, 0, true) })
+			{
+				Segment point = Calculated("FF", change);
+				Segment comma = Calculated("FF", change, "de-DE");
+				Assert.Equal("OK", comma.Label.FieldbusSegment);
+				Assert.Equal(point.TP(0).ActualCurrent, comma.TP(0).ActualCurrent);
+				Assert.Equal(point.TP(0).ActualVoltage, comma.TP(0).ActualVoltage);
+				Assert.Equal(Math.Round(point.TP(0).ActualCurrent, 3), point.TP(0).ActualCurrent);
+			}
 		}
 
 		[Fact]
@@ -108,6 +124,19 @@ namespace _9499.Tests
 
 			Segment pa = Calculated("PA", s => { s.PowerSupply.Terminator = false; s.Host.Terminator = true; });
 			Assert.Equal(new[] { ErrorsEnum.tmPowerSupplyTerminatorMissing }, Codes(pa.PowerSupply.PowerSupplyError));
+
+			// Mended while a segment label value is out of range: the next run stops at the label
+			// check and reports none of the earlier run's host, supply or cable errors.
+			Segment again = Calculated("FF", s => { s.Host.Terminator = true; s.Cable(1).Length = 5000; });
+			Assert.NotEmpty(again.Host.HostError);
+			again.Label.DefaultFieldDeviceLoad = 100;
+			again.Host.Terminator = false;
+			again.Cable(1).Length = 100;
+			again.Calculate();
+			Assert.Equal(new[] { ErrorsEnum.tmSegmentLabelDefaultFieldDeviceLoadRange }, Codes(again.Label.SegmentLabelError));
+			Assert.Empty(again.Host.HostError);
+			Assert.Empty(again.PowerSupply.PowerSupplyError);
+			Assert.Empty(again.Cable(1).CableFragmentError);
 		}
 
 		[Fact]

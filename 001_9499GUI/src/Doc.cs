@@ -1606,6 +1606,7 @@ namespace _9499.GUI
 					fld.SumCurrentIs = old.SumCurrentIs;
 					fld.TagName = old.TagName;
 					fld.UtpMin = old.UtpMin;
+					fld.Terminator = old.Terminator;
 					if (i < lastIsActiveTP)
 					{
 						fld.Terminator = false;

@@ -495,7 +495,7 @@ namespace _9499.GUI
 				if(FieldDeviceObject != null)
 				{
 					//Active Checkbox FieldDevice in TrunkParticipants
-					if(ParentTP.IsDiDoBox)
+					if(ParentTP != null && ParentTP.IsDiDoBox)
 					{
 						Activate = false;
 						Status   = false;
@@ -669,6 +669,7 @@ namespace _9499.GUI
 			{
 				Pen myPen = new Pen(Color.Red, 5);
 				e.Graphics.DrawRectangle(myPen, 0, 0, this.Size.Width-2, this.Size.Height -2);
+				myPen.Dispose();
 			}
 			else
 			{

@@ -154,16 +154,19 @@ namespace _9499.GUI
             headerPointF = new PointF(e.MarginBounds.Left + productVersionSizeF.Width, e.MarginBounds.Top-12);
             e.Graphics.DrawString(MainForm.ApplicationPrintProductVersion, versionFont, brush, headerPointF);
             
-            Pen pen = new Pen(new SolidBrush(Color.Black), 1);
+            Pen pen = new Pen(brush, 1);
             e.Graphics.DrawLine(pen, e.MarginBounds.Left,
                                      e.MarginBounds.Top + offsetMarginBoundsTop,
-                                     e.MarginBounds.Width,
+                                     e.MarginBounds.Right,
                                      e.MarginBounds.Top + offsetMarginBoundsTop);
             
             e.Graphics.DrawLine(pen, e.MarginBounds.Left,
                                      e.MarginBounds.Bottom,
-                                     e.MarginBounds.Width,
+                                     e.MarginBounds.Right,
                                      e.MarginBounds.Bottom);
+            pen.Dispose();
+            versionFont.Dispose();
+            font.Dispose();
             
             font = new Font("Arial", 9);
             string strFooter = docName;
@@ -171,14 +174,17 @@ namespace _9499.GUI
             PointF footerPoint = new PointF(e.MarginBounds.Left,
                                             e.MarginBounds.Bottom + 10);
             e.Graphics.DrawString(strFooter, font, brush, footerPoint);
+            font.Dispose();
             
             font = new Font("Arial", 9);
             strFooter = "Page " + pageNumber.ToString();
             sizeFooter = e.Graphics.MeasureString(strFooter, font);
-            // The page number is right-aligned so that it ends at MarginBounds.Width.
-            footerPoint = new PointF(e.MarginBounds.Width - sizeFooter.Width,
+            // The page number is right-aligned so that it ends at the right margin.
+            footerPoint = new PointF(e.MarginBounds.Right - sizeFooter.Width,
                                      e.MarginBounds.Bottom + 10);
             e.Graphics.DrawString(strFooter, font, brush, footerPoint);
+            font.Dispose();
+            brush.Dispose();
 
             return res;
         }

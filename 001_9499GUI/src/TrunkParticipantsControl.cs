@@ -971,6 +971,7 @@ namespace _9499.GUI
 			// A second line at the terminator is drawn only for the first three participants.
 			if (InternalIndex < 3)
 				graphics.DrawLine(myPen, (float)terminator.Location.X, (float)panel1.Location.Y, (float)terminator.Location.X, 0f);
+			myPen.Dispose();
 			// panel1 is invalidated so that its error frame is redrawn after the parent paints.
 			panel1.Invalidate();
         }
@@ -987,6 +988,7 @@ namespace _9499.GUI
 			graphics.DrawLine(myPen2, 96, 30, 96, 50);
 			graphics.DrawLine(myPen2, 106, 30, 106, 50);
 			graphics.DrawLine(myPen2, 106, 40, 126, 40);
+			myPen2.Dispose();
         }
 
 		private void panel1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -997,6 +999,7 @@ namespace _9499.GUI
 			{
 				Pen myPen = new Pen(System.Drawing.Color.Red,5);
 				e.Graphics.DrawRectangle(myPen,0,0,panel1.Size.Width-3,panel1.Size.Height-3);
+				myPen.Dispose();
 			}
 			else
 				e.Graphics.Clear(panel1.BackColor);
@@ -1029,9 +1032,9 @@ namespace _9499.GUI
             nlabelAROSCValue.Visible = false;
             labelAROSCValue_Units.Visible = false;
 
-			// With no type list loaded, SelectedItem is not read, so every control hidden above
-			// stays hidden.
-			if (aTrunkParticipantsTypes.Count > 0)
+			// With no type list loaded, or no type selected, SelectedItem is not read, so every
+			// control hidden above stays hidden.
+			if (aTrunkParticipantsTypes.Count > 0 && TPType.SelectedItem != null)
 			{
 				// SelectedItem is the catalogue entry, not the edited object. Its values are
 				// copied into TrunkParticipantsObject, so the catalogue entry itself is never
@@ -1399,6 +1402,13 @@ namespace _9499.GUI
                         Actual_Voltage.Visible = true;
                         label1.Visible = true;
                         label2.Visible = true;
+                        // The module computes the spur-current reserve for the two sum-current
+                        // types only.
+                        bool reserve = TrunkParticipantsObject.Type.ToLower() == TrunkParticipantsObject.Type_9411_21_2_41.ToLower() ||
+                            TrunkParticipantsObject.Type.ToLower() == TrunkParticipantsObject.Type_9411_24_2_41.ToLower();
+                        labelAROSCValue.Visible = reserve;
+                        nlabelAROSCValue.Visible = reserve;
+                        labelAROSCValue_Units.Visible = reserve;
                     }
                  string newMS = ParentDoc.GetSegmentLabelData(0).MeasureSystem;
                  if (newMS == Doc.MetricAsString)
@@ -1416,6 +1426,8 @@ namespace _9499.GUI
 					this.TrunkParticipantsObject = ParentDoc.GetTrunkParticipantsData(InternalIndex);
 					this.ActualCurrent = TrunkParticipantsObject.ActualCurrent;
 					this.ActualVoltage = TrunkParticipantsObject.ActualVoltage;
+					this.AROSCValue = TrunkParticipantsObject.AROSCValue;
+					this.AROSCState = TrunkParticipantsObject.AROSCState;
                     this.TagName = TrunkParticipantsObject.TagName;
 					this.TerminatorStatus = TrunkParticipantsObject.Terminator;
 					this.Type = TrunkParticipantsObject.Type;

@@ -177,7 +177,9 @@ namespace _9499.GUI
 				// Reads the vertical DPI of the window's current device. This requires the window
 				// handle, so the handle is created if it does not exist yet.
 				Graphics graph = Graphics.FromHwnd(this.Handle);
-				return graph.DpiY;
+				float dpiY = graph.DpiY;
+				graph.Dispose();
+				return dpiY;
 			}
 		}
 
@@ -1947,6 +1949,7 @@ namespace _9499.GUI
 			startY = endY - 1;
 			endY = trunkParticipiantsControl4.Location.Y;
 			g.DrawLine(pen, startX, startY, endX, endY);
+			pen.Dispose();
 		}
 		#endregion  
 
@@ -2114,6 +2117,15 @@ namespace _9499.GUI
 				case ErrorsEnum.tmKWErrorSuFg:
 				case ErrorsEnum.tmKWWarningSuFg:
 				case ErrorsEnum.tmTIErrorIiMax:
+				case ErrorsEnum.tmTPNotActive:
+				case ErrorsEnum.tmTPTerminatorMissing:
+				case ErrorsEnum.tmTPTooManyTerminators:
+				case ErrorsEnum.tmTPWrongTerminatorPosition:
+				case ErrorsEnum.tmTPActivateSpursInAscendingOrder:
+				case ErrorsEnum.tmTrunkUndervoltageError:
+				case ErrorsEnum.tmCheckTrunkUndervoltageError:
+				case ErrorsEnum.tmCheckTrunkExceedSumError:
+				case ErrorsEnum.tmCheckTrunkExceedSumError190:
 					type = erenErrorType;
 					break;
                 // Only these two members are warnings.

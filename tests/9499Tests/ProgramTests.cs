@@ -105,6 +105,12 @@ namespace _9499.Tests
 			Assert.Single(ok);
 			Assert.StartsWith("Segment | OK | ", ok[0]);
 
+			// The last coupler without its terminator is an error, so no OK row stands beside it.
+			CheckBox terminator = Ui.Find<CheckBox>(tp, "terminator");
+			terminator.Checked = false;
+			Assert.Equal(new[] { "TP1 | Error | No terminator is set: the last active trunk participant needs one." }, ErrorList(view));
+			terminator.Checked = true;
+
 			NumericTextBox emptied = Ui.Find<NumericTextBox>(Spur(view, 1, 3), "spurCurrent");
 			Ui.Type(emptied, "");
 			Assert.Equal("0", emptied.Text);
@@ -124,6 +130,15 @@ namespace _9499.Tests
 			CheckBox spur4 = Ui.Find<CheckBox>(Spur(view, 1, 4), "spurName");
 			spur4.Checked = false;
 			Assert.False(view.Document.GetFieldDeviceData(3).Activate);
+
+			// A 12-spur coupler shows its spur-current reserve: 160 mA less 12 spurs of 12 mA.
+			View twelve = NewProject(Doc.TopologyFF);
+			Ui.Find<ComboBox>(Ui.Find<Control>(twelve, "segment2"), "spurShortCircuit").SelectedIndex = 1;
+			ChooseTP(twelve, 1, "9411/21-2..-41 FDC, 12 Spurs");
+			Ui.Type(Ui.Find<Control>(Ui.Find<Control>(twelve, "host1"), "cableLength"), "10");
+			Control reserve = Ui.Find<Control>(Ui.Find<Control>(twelve, "trunkParticipiants1"), "nlabelAROSCValue");
+			Assert.True(reserve.Visible);
+			Assert.Equal("16.0", reserve.Text);
 		}
 
 		[Fact]
@@ -216,6 +231,12 @@ namespace _9499.Tests
 			Assert.Equal(17, opened.GetFieldDeviceData(2).OperatingCurrent);
 			Assert.Equal("OK", opened.GetSegmentLabelData(0).FieldbusSegment);
 			Assert.Equal(doc.GetTrunkParticipantsData(0).ActualVoltage, opened.GetTrunkParticipantsData(0).ActualVoltage);
+
+			// A coupler description that the catalogue does not list opens with an empty type box.
+			File.WriteAllText(file, File.ReadAllText(file).Replace(FourSpurs, "9411/11-2..-30 FDC"));
+			Doc renamed = new Doc(main, "");
+			Assert.Equal(RetCodeEnum.enumOK, renamed.OpenDocument(file));
+			Assert.Equal(-1, Ui.Find<ComboBox>(Ui.Find<Control>(renamed.View, "trunkParticipiants1"), "TPType").SelectedIndex);
 
 			File.WriteAllText(file, File.ReadAllText(file).Replace("Power Supply 28 V", "Unknown Supply"));
 			Assert.Equal(RetCodeEnum.enumErrorUsedUnknownPowerSupply, new Doc(main, "").OpenDocument(file));

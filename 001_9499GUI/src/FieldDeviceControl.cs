@@ -495,7 +495,7 @@ namespace _9499.GUI
 				if(FieldDeviceObject != null)
 				{
 					//Active Checkbox FieldDevice in TrunkParticipants
-					if(ParentTP != null && ParentTP.IsDiDoBox)
+					if(ParentTP.IsDiDoBox)
 					{
 						Activate = false;
 						Status   = false;

@@ -1432,10 +1432,19 @@ namespace _9499.GUI
 					this.TerminatorStatus = TrunkParticipantsObject.Terminator;
 					this.Type = TrunkParticipantsObject.Type;
 					// Setting SelectedIndex raises TPType_SelectedIndexChanged, which writes the
-					// type back and can start a recomputation. When FindStringExact finds nothing
-					// it returns -1, which clears the selection.
+					// type back and can start a recomputation. A description that the list does
+					// not hold selects the entry of the same type; with neither, -1 clears the
+					// selection.
 					if (TPType.Items.Count > 0)
-						TPType.SelectedIndex = TPType.FindStringExact(this.TrunkParticipantsObject.Description);
+					{
+						int index = TPType.FindStringExact(this.TrunkParticipantsObject.Description);
+						for (int i = 0; index == -1 && i < TPType.Items.Count; i++)
+						{
+							if (((TrunkParticipantsObject) TPType.Items[i]).Type.ToLower() == this.TrunkParticipantsObject.Type.ToLower())
+								index = i;
+						}
+						TPType.SelectedIndex = index;
+					}
 				}
 				if (TrunkParticipantsObject != null && TrunkParticipantsObject.IsActive)
                 {

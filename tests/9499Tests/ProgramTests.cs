@@ -232,11 +232,12 @@ namespace _9499.Tests
 			Assert.Equal("OK", opened.GetSegmentLabelData(0).FieldbusSegment);
 			Assert.Equal(doc.GetTrunkParticipantsData(0).ActualVoltage, opened.GetTrunkParticipantsData(0).ActualVoltage);
 
-			// A coupler description that the catalogue does not list opens with an empty type box.
+			// A coupler description that the catalogue does not list opens as the entry of its type.
 			File.WriteAllText(file, File.ReadAllText(file).Replace(FourSpurs, "9411/11-2..-30 FDC"));
 			Doc renamed = new Doc(main, "");
 			Assert.Equal(RetCodeEnum.enumOK, renamed.OpenDocument(file));
-			Assert.Equal(-1, Ui.Find<ComboBox>(Ui.Find<Control>(renamed.View, "trunkParticipiants1"), "TPType").SelectedIndex);
+			Assert.Equal(FourSpurs, Ui.Find<ComboBox>(Ui.Find<Control>(renamed.View, "trunkParticipiants1"), "TPType").Text);
+			Assert.Equal(17, renamed.GetFieldDeviceData(2).OperatingCurrent);
 
 			File.WriteAllText(file, File.ReadAllText(file).Replace("Power Supply 28 V", "Unknown Supply"));
 			Assert.Equal(RetCodeEnum.enumErrorUsedUnknownPowerSupply, new Doc(main, "").OpenDocument(file));

@@ -41,7 +41,7 @@ namespace _9499.TM
         /// <summary>
         /// Index of the field device currently shorted in short-circuit mode.
         /// </summary>
-        private int tempFDIndex = 0;
+        private int shortedFDIndex = 0;
         private bool errorValue = false;
         private string topology = "";
         private string path = "";
@@ -711,16 +711,15 @@ namespace _9499.TM
                             // Intermediate results are rounded to 3 decimals at each step.
                             // Changing where rounding happens shifts the converged result
                             // slightly.
-                            double R3U_BIAS = RoundDouble(trunk.SumCurrentIs, 3);
-                            trunk.SumCurrentIs = R3U_BIAS;
+                            trunk.SumCurrentIs = RoundDouble(trunk.SumCurrentIs, 3);
 
                             double u_c = RoundDouble((trunk.SumCurrentIs + constAtp.ConstantIBiasSek) * (constAtp.ConstantUSek + constAtp.ConstantUDropSek), 3);
-                            double i_c = RoundDouble(Math.Pow((trunk.SumCurrentIs + constAtp.ConstantIBiasSek), 2), 3) * constAtp.ConstantRSec + u_c;
+                            double secondaryPower = RoundDouble(Math.Pow((trunk.SumCurrentIs + constAtp.ConstantIBiasSek), 2), 3) * constAtp.ConstantRSec + u_c;
 
                             // Discriminant of the quadratic in the primary current: (U − Udrop)² −
-                            // (4/K)·Rpr·Ic. If it is negative, the trunk voltage is too low to
+                            // (4/K)·Rpr·P. If it is negative, the trunk voltage is too low to
                             // deliver the demanded secondary power.
-                            double Diskr = Math.Pow((Un[i] - constAtp.ConstantUDropPrim), 2) - (4 / constAtp.ConstantK) * constAtp.ConstantRPr * i_c;
+                            double Diskr = Math.Pow((Un[i] - constAtp.ConstantUDropPrim), 2) - (4 / constAtp.ConstantK) * constAtp.ConstantRPr * secondaryPower;
                             double a = Un[i] - constAtp.ConstantUDropPrim;
 
                             if (Diskr >= 0)
@@ -969,9 +968,9 @@ namespace _9499.TM
                             FieldDeviceObject fdevice = (FieldDeviceObject)aFieldDevice[i];
                             if (fdevice.Visible)
                             {
-                                // tempFDIndex tells CheckOutputData which spur carries the 50 mA
+                                // shortedFDIndex tells CheckOutputData which spur carries the 50 mA
                                 // short. It keeps the last visible index after the loop.
-                                tempFDIndex = i;
+                                shortedFDIndex = i;
                                 FieldDeviceObject fdivel = new FieldDeviceObject();
                                 fdivel.Activate = fdevice.Activate;
                                 fdivel.TagName = fdevice.TagName;
@@ -1088,9 +1087,9 @@ namespace _9499.TM
                         if (trunkP.Type.ToLower() == TrunkParticipantsObject.Type_9411_21_2_41.ToLower() ||
                             trunkP.Type.ToLower() == TrunkParticipantsObject.Type_9411_24_2_41.ToLower())
                         {
-                            double temp2 = 0.0;
-                            double temp1 = 190;
-                            double biggestCurrent = 190;
+                            double sumCurrent = 0.0;
+                            double reserve = 190;
+                            double smallestCurrent = 190;
                             // The sum covers all 12 spur slots of this participant. Inactive slots
                             // contribute 0 because ClearOutputParameters zeroed their current.
                             for (int j = i * MaxCountOfSpursInTP; j < i * MaxCountOfSpursInTP + MaxCountOfSpursInTP; j++)
@@ -1103,46 +1102,46 @@ namespace _9499.TM
                                     // spur is the one assumed shorted.
                                     if (j < i * MaxCountOfSpursInTP + 7)
                                     {
-                                        if (fdev.OperatingCurrent < biggestCurrent)
+                                        if (fdev.OperatingCurrent < smallestCurrent)
                                         {
-                                            biggestCurrent = fdev.OperatingCurrent;
+                                            smallestCurrent = fdev.OperatingCurrent;
                                         }
                                     }
                                     if (j == i * MaxCountOfSpursInTP + 7 && fdev.Activate)
                                     {
-                                        if (fdev.OperatingCurrent < biggestCurrent)
+                                        if (fdev.OperatingCurrent < smallestCurrent)
                                         {
-                                            biggestCurrent = fdev.OperatingCurrent;
+                                            smallestCurrent = fdev.OperatingCurrent;
                                         }
                                     }
                                 }
-                                temp2 += fdev.OperatingCurrent;
+                                sumCurrent += fdev.OperatingCurrent;
                             }
                             if (!spurShortCircuit)
                             {
                                 // Normal mode reserve: 160 minus the sum. For example, a sum of
                                 // 120 leaves 40.
-                                temp1 = 160 - temp2;
+                                reserve = 160 - sumCurrent;
                             }
                             else
                             {
                                 // Short-circuit reserve: the smallest spur is replaced by the 50
                                 // mA short and the result is taken from 190. For example, sum 120
                                 // with smallest 10 gives 190 − 160 = 30.
-                                temp2 -= biggestCurrent;
-                                temp2 += 50;
-                                temp1 = 190 - temp2;
+                                sumCurrent -= smallestCurrent;
+                                sumCurrent += 50;
+                                reserve = 190 - sumCurrent;
                                 FieldDeviceObject fdev1 = (FieldDeviceObject)aFieldDevice[i * MaxCountOfSpursInTP + 6];
                                 FieldDeviceObject fdev2 = (FieldDeviceObject)aFieldDevice[i * MaxCountOfSpursInTP + 7];
                                 // When spur 7 is active, spur 8 is not, and the reserve is below
                                 // the smallest current, the reserve is set to −1 as a marker
                                 // value.
-                                if (fdev1.Activate && !fdev2.Activate && temp1 < biggestCurrent)
+                                if (fdev1.Activate && !fdev2.Activate && reserve < smallestCurrent)
                                 {
-                                    temp1 = -1;
+                                    reserve = -1;
                                 }
                             }
-                            trunkP.AROSCValue = temp1;
+                            trunkP.AROSCValue = reserve;
                             if (trunkP.AROSCState == AROSCStateEnum.aroscWarning)
                             {
                                 trunkP.TrunkParticipantsError.Add(ErrorsEnum.tmAROSCLessThan10);
@@ -1166,7 +1165,7 @@ namespace _9499.TM
         {
             bool ret = true;
             int count = 0, effCount = 0;
-            bool visibleFD = false;
+            bool spurLengthError = false;
             if (aSegmentLabel != null && aHost != null && aPowerSupply != null && aTrunkParticipant != null && aFieldDevice != null && aSegmentLabel.Count > 0 && aHost.Count > 0 && aPowerSupply.Count > 0 && aTrunkParticipant.Count > 0 && aFieldDevice.Count > 0)
             {
                 for (int i = 0; i < aTrunkParticipant.Count; i++)
@@ -1196,22 +1195,22 @@ namespace _9499.TM
                         // rounding.
                         if (trunk.Type.ToLower() == TrunkParticipantsObject.Type_9411_21_2_41.ToLower() || trunk.Type.ToLower() == TrunkParticipantsObject.Type_9411_24_2_41.ToLower())
                         {
-                            double temp = 0;
+                            double sumCurrent = 0;
                             for (int j = i * MaxCountOfSpursInTP; j < i * MaxCountOfSpursInTP + MaxCountOfSpursInTP; j++)
                             {
                                 FieldDeviceObject fdevice = (FieldDeviceObject)aFieldDevice[j];
-                                if (spurShortCircuit && (j == tempFDIndex))
+                                if (spurShortCircuit && (j == shortedFDIndex))
                                 {
-                                    temp += 50;
+                                    sumCurrent += 50;
                                 }
                                 else
                                 {
-                                    temp += fdevice.OperatingCurrent;
+                                    sumCurrent += fdevice.OperatingCurrent;
                                 }
                             }
                             if (spurShortCircuit)
                             {
-                                if (temp - 190 > (double)0.01)
+                                if (sumCurrent - 190 > 0.01)
                                 {
                                     trunk.TrunkParticipantsError.Add(ErrorsEnum.tmCheckTrunkExceedSumError190);
                                     ret = false;
@@ -1219,7 +1218,7 @@ namespace _9499.TM
                             }
                             else
                             {
-                                if (temp - 160 > (double)0.01)
+                                if (sumCurrent - 160 > 0.01)
                                 {
                                     trunk.TrunkParticipantsError.Add(ErrorsEnum.tmCheckTrunkExceedSumError);
                                     ret = false;
@@ -1374,7 +1373,7 @@ namespace _9499.TM
                             if (fdev.SpurCableLength > spurLength)
                             {
                                 fdev.FieldDeviceError.Add(ErrorsEnum.tmSpurLengthExceededError);
-                                visibleFD = true;
+                                spurLengthError = true;
                                 ret = false;
                             }
                         }
@@ -1384,7 +1383,7 @@ namespace _9499.TM
                             if (fdev.SpurCableLength > spurLength)
                             {
                                 fdev.FieldDeviceError.Add(ErrorsEnum.tmSpurLengthExceededError);
-                                visibleFD = true;
+                                spurLengthError = true;
                                 ret = false;
                             }
                         }
@@ -1394,7 +1393,7 @@ namespace _9499.TM
                             if (fdev.SpurCableLength > spurLength)
                             {
                                 fdev.FieldDeviceError.Add(ErrorsEnum.tmSpurLengthExceededError);
-                                visibleFD = true;
+                                spurLengthError = true;
                                 ret = false;
                             }
                         }
@@ -1404,14 +1403,14 @@ namespace _9499.TM
                             if (fdev.SpurCableLength > spurLength)
                             {
                                 fdev.FieldDeviceError.Add(ErrorsEnum.tmSpurLengthExceededError);
-                                visibleFD = true;
+                                spurLengthError = true;
                                 ret = false;
                             }
                         }
                         else // for more than 23rd instrument
                         {
                             fdev.FieldDeviceError.Add(ErrorsEnum.tmFieldDeviceTooManyFieldDevices);
-                            visibleFD = true;
+                            spurLengthError = true;
                             ret = false;
                         }
                         aFieldDevice.RemoveAt(i);
@@ -1431,7 +1430,7 @@ namespace _9499.TM
                     if (cFrag.Length > spurLength)
                     {
                         cFrag.CableFragmentError.Add(ErrorsEnum.tmSpurLengthExceededError);
-                        visibleFD = true;
+                        spurLengthError = true;
                         ret = false;
                     }
                     aCableFragment.RemoveAt(0);
@@ -1469,7 +1468,7 @@ namespace _9499.TM
                 }
                 aPowerSupply.RemoveAt(0);
                 aPowerSupply.Insert(0, poweSup);
-                tempCurrent = 0;
+                double segmentLength = 0;
                 // Total segment length is fragment 0, plus each fragment ahead of an active trunk
                 // participant, plus every activated spur. The limit is 1900. The check is skipped
                 // when a spur-length error was already reported.
@@ -1479,20 +1478,20 @@ namespace _9499.TM
                     TrunkParticipantsObject trunk = (TrunkParticipantsObject)aTrunkParticipant[i];
                     if (trunk.IsActive)
                     {
-                        tempCurrent += cFrag.Length;
+                        segmentLength += cFrag.Length;
                     }
                 }
                 CableFragmentObject cFrag1 = (CableFragmentObject)aCableFragment[0];
-                tempCurrent += cFrag1.Length;
+                segmentLength += cFrag1.Length;
                 for (int i = 0; i < aFieldDevice.Count; i++)
                 {
                     FieldDeviceObject fdev = (FieldDeviceObject)aFieldDevice[i];
                     if (fdev.Activate)
                     {
-                        tempCurrent += fdev.SpurCableLength;
+                        segmentLength += fdev.SpurCableLength;
                     }
                 }
-                if (tempCurrent > 1900 && !visibleFD)
+                if (segmentLength > 1900 && !spurLengthError)
                 {
                     segment.SegmentLabelError.Add(ErrorsEnum.tmSegmentLengthExceededError);
                     ret = false;

@@ -503,10 +503,10 @@ namespace _9499.GUI
 		#region - Method to Check the VBCALC Version
 		public bool IsVersionOlderThan_2_3 (string version)
 		{
-			int i_1 = version.IndexOf(".");
-			int i_2 = version.IndexOf(".", i_1 + 1);
-			int versionLeft = Convert.ToInt32(version.Substring(0, i_1));
-			int versionRight = Convert.ToInt32(version.Substring(i_1 + 1, i_2 - 1 - i_1));
+			int firstDot = version.IndexOf(".");
+			int secondDot = version.IndexOf(".", firstDot + 1);
+			int versionLeft = Convert.ToInt32(version.Substring(0, firstDot));
+			int versionRight = Convert.ToInt32(version.Substring(firstDot + 1, secondDot - 1 - firstDot));
 			if (versionLeft < 2 || (versionLeft == 2 && versionRight < 3))
 			{
 				return true;

@@ -419,7 +419,7 @@ namespace _9499.GUI
 		{
 			// Trunk section 0 runs from the host down to the power supply.
 			Pen myPen = new Pen(System.Drawing.Color.Black, 3);
-			e.Graphics.DrawLine(myPen, 116f, (float)panel1.Bottom, 116f, (float)this.Height);
+			e.Graphics.DrawLine(myPen, 116f, panel1.Bottom, 116f, this.Height);
 		}
 
 		private void hostTag_Validated(object sender, System.EventArgs e)

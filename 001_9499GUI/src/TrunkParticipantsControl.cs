@@ -64,7 +64,7 @@ namespace _9499.GUI
 		private Doc myDoc = null;
 		private bool TPError = false;
 		private _9499.TM.AROSCStateEnum tpAROSCState = AROSCStateEnum.aroscOK;
-		private string temp1 = "";
+		private string committedTagName = "";
         private Label labelAROSCValue;
         private NumericLabel  nlabelAROSCValue;
         private Label labelAROSCValue_Units;
@@ -966,11 +966,11 @@ namespace _9499.GUI
 
 			Pen myPen = new Pen(System.Drawing.Color.Black, 3);
 			// The vertical trunk line is drawn at x = 116 from the top edge down to panel1.
-			graphics.DrawLine(myPen, 116f, (float)panel1.Location.Y, 116f, 0f);
+			graphics.DrawLine(myPen, 116f, panel1.Location.Y, 116f, 0f);
             
 			// A second line at the terminator is drawn only for the first three participants.
 			if (InternalIndex < 3)
-				graphics.DrawLine(myPen, (float)terminator.Location.X, (float)panel1.Location.Y, (float)terminator.Location.X, 0f);
+				graphics.DrawLine(myPen, terminator.Location.X, panel1.Location.Y, terminator.Location.X, 0f);
 			myPen.Dispose();
 			// panel1 is invalidated so that its error frame is redrawn after the parent paints.
 			panel1.Invalidate();
@@ -1369,9 +1369,9 @@ namespace _9499.GUI
 				cableFragmentControl1.UpdateControl();
 
 			}
-			// temp1 keeps the last committed tag, so that Validated recomputes only when the tag
-			// has actually changed.
-			temp1 = this.TagName;
+			// committedTagName keeps the last committed tag, so that Validated recomputes only when
+			// the tag has actually changed.
+			committedTagName = this.TagName;
 		}
 
 		private void SetProperties()
@@ -1552,11 +1552,11 @@ namespace _9499.GUI
                 {
                     // Recomputation is skipped when the tag is unchanged, which avoids a full
                     // update on every loss of focus.
-                    if (string.Compare(TagName, temp1) != 0)
+                    if (string.Compare(TagName, committedTagName) != 0)
                         ParentDoc.UpdateTrunkParticipantsData(false);
                 }
             }
-            temp1 = TagName;
+            committedTagName = TagName;
 		}
 
 		private void terminator1_Validated(object sender, System.EventArgs e)

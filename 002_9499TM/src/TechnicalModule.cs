@@ -1437,7 +1437,7 @@ namespace _9499.TM
                     aCableFragment.Insert(0, cFrag);
                 }
 
-                double tempCurrent = 0;
+                double segmentCurrent = 0;
                 PowerSupplyObject poweSup = (PowerSupplyObject)aPowerSupply[0];
                 // The supply current is scaled to mA in place and compared with the nominal
                 // current against the participant currents plus, in FF, the host current.
@@ -1447,14 +1447,14 @@ namespace _9499.TM
                     TrunkParticipantsObject trunk = (TrunkParticipantsObject)aTrunkParticipant[i];
                     if (trunk.IsActive)
                     {
-                        tempCurrent += trunk.ActualCurrent;
+                        segmentCurrent += trunk.ActualCurrent;
                     }
                 }
                 if (Topology.ToLower() == "FF".ToLower())
                 {
-                    tempCurrent += hostAct.ActualCurrent;
+                    segmentCurrent += hostAct.ActualCurrent;
                 }
-                if (tempCurrent > poweSup.NominalCurrent)
+                if (segmentCurrent > poweSup.NominalCurrent)
                 {
                     if (spurShortCircuit)
                     {
